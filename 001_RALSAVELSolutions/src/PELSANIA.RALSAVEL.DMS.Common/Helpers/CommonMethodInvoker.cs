@@ -1,0 +1,4 @@
+namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
+{
+    public delegate void CommonMethodInvoker();
+}

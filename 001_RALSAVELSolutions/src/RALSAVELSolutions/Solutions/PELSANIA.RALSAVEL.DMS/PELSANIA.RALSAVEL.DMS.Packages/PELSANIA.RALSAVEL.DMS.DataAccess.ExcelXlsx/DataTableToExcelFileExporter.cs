@@ -1,0 +1,18 @@
+using System.Xml.Serialization;
+using System.Data;
+
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace PELSANIA.RALSAVEL.DMS.Common.ExcelXLSX
+{
+    public interface IDataTableHeaderTextProvider
+    {
+        string GetHeaderText(DataTable dataTable);
+    }
+
+    public interface IDataColumnHeaderTextProvider
+    {
+        string GetHeaderText(DataColumn dataColumn);
+    }
+}

@@ -1,0 +1,10 @@
+namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers
+{
+    public enum MainFormMode
+    {
+        ApplicationWindow, 
+        DllExportedWindow, 
+        DataAccessImportDocumentsPreview, 
+        Default = ApplicationWindow
+    }
+}

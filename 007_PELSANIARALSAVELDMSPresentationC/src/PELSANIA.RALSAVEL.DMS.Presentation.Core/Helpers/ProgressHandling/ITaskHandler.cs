@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling
+{
+    public interface ITaskHandler : IProgressProvider
+    {
+        bool StartTask();
+        bool StartTask(IProgressView progressView, List<ITaskHandler> tasksFifo);
+    }
+}
