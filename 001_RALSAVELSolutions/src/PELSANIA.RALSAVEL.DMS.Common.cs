@@ -228,12 +228,12 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
         public static DirectoryInfo GetParentDirectoryInfo(string directoryPathOfFilePath)
         {
             string cutPath = GetStandardizedDirectoryPathOfFilePath(directoryPathOfFilePath);
-            return string.IsNullOrEmpty(cutPath) || !cutPath.Contains('\\') ? null : Directory.GetParent(cutPath);
+            return string.IsNullOrEmpty(cutPath) || !cutPath.Contains(Path.DirectorySeparatorChar) ? null : Directory.GetParent(cutPath);
         }
 
         public static string GetStandardizedDirectoryPathOfFilePath(string directoryPathOfFilePath)
         {
-            return string.IsNullOrEmpty(directoryPathOfFilePath) ? null : directoryPathOfFilePath.Replace('/', '\\').TrimEnd(new char[] { '\\' });
+            return string.IsNullOrEmpty(directoryPathOfFilePath) ? null : directoryPathOfFilePath.Replace('/', '\\').Replace('\\', Path.DirectorySeparatorChar).TrimEnd(new char[] { Path.DirectorySeparatorChar });
         }
 
         public static string GetFileName(string filePath) { return string.IsNullOrEmpty(filePath) ? filePath : Path.GetFileName(filePath); }
@@ -311,7 +311,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
             string fullPath = null;
 
             if (null == partialPath) { fullPath = partialPath; }
-            else if (partialPath.Contains(":")) { fullPath = partialPath; }
+            else if (partialPath.Contains(":") || (Path.DirectorySeparatorChar == '/' && partialPath.StartsWith("/"))) { fullPath = partialPath; }
             else if (partialPath.StartsWith(_appDirectoryPrefix, StringComparison.InvariantCultureIgnoreCase)) { fullPath = PathHelper.CombineEx(PathHelper.GetAppDirectoryPath(), partialPath.Substring(_appDirectoryPrefix.Length)); }
             else if (partialPath.StartsWith (_appDirectoryParentPrefix, StringComparison.InvariantCultureIgnoreCase)) { fullPath = PathHelper.CombineEx(PathHelper.GetAppDirectoryParentPath(), partialPath.Substring(_appDirectoryParentPrefix.Length)); }
             else if (partialPath.StartsWith(_personalDirectoryPrefix, StringComparison.InvariantCultureIgnoreCase)) { fullPath = PathHelper.CombineEx(PathHelper.GetPersonalDirectory(), partialPath.Substring(_personalDirectoryPrefix.Length)); }
@@ -349,7 +349,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
 
         public static string CombineEx(string prefixPath, string partialPath)
         {
-            if (null != partialPath) { while ((partialPath.StartsWith("~")) || (partialPath.StartsWith("/")) || (partialPath.StartsWith("\\"))) { partialPath = partialPath.Substring(1); } }
+            if (null != partialPath) { while ((partialPath.StartsWith("~")) || (partialPath.StartsWith("/") && Path.DirectorySeparatorChar != '/') || (partialPath.StartsWith("\\"))) { partialPath = partialPath.Substring(1); } partialPath = partialPath.Replace('\\', Path.DirectorySeparatorChar); }
             return Path.Combine(prefixPath ?? "", partialPath ?? "");
         }
 
@@ -372,7 +372,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
                 if (!cutPath.StartsWith("."))
                 {
                     /* Cut if first '..' or so. */
-                    List<string> pathParts = new List<string>(cutPath.Split(new string[] { "\\" }, StringSplitOptions.RemoveEmptyEntries));
+                    List<string> pathParts = new List<string>(cutPath.Split(new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries));
 
                     // First: remove leading "." and "..".
                     int pathPartsCount = pathParts.Count;
@@ -422,7 +422,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
                         }
                     }
 
-                    cutPath = Strings.Join("\\", pathParts.ToArray());
+                    cutPath = (cutPath.StartsWith("/") ? "/" : "") + Strings.Join(Path.DirectorySeparatorChar.ToString(), pathParts.ToArray());
                 }
             }
             return cutPath;
@@ -439,7 +439,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
                     normalizedFullPath = Path.GetFullPath(normalizedFullPath); // Full path normalization - removes .. etc.
                 }
 
-                string backslash = "\\";
+                string backslash = Path.DirectorySeparatorChar.ToString();
                 if (normalizedFullPath.EndsWith(backslash)) { normalizedFullPath = normalizedFullPath.Remove(normalizedFullPath.Length - backslash.Length); } // Removing ending '\'.
             }
             return normalizedFullPath;

@@ -1,7 +1,7 @@
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using System;
 
-namespace PELSANIA.RALSAVEL.DMS.Common.DbHelpers.BusinessModel
+namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO
 {
     public class MsSqlServerAuthorization
     {

@@ -119,6 +119,11 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching
 
 
 
+        public static bool CanApplicationLaunch(string[] args, bool silent, out string errorMessage)
+        {
+            return CanApplicationLaunch(RestrictedContext.InstanceForThread, args, silent, out errorMessage);
+        }
+
         public static bool CanApplicationLaunch(RestrictedContext restrictedContextInstance, string[] args, bool silent, out string errorMessage)
         {
             errorMessage = null;

@@ -323,6 +323,11 @@ namespace PELSANIA.RALSAVEL.DMS.Common.DbHelpers
             return (TEnum)Enum.ToObject(typeof(TEnum), structValue);
         }
 
+        public static TStruct? GetNullableStructValue<TStruct>(object value) where TStruct : struct
+        {
+            return value == null || value == DBNull.Value ? (TStruct?)null : (TStruct)value;
+        }
+
         public static TStruct GetStructValue<TStruct>(object value) where TStruct : struct
         {
             return (TStruct)value;

@@ -300,7 +300,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO
         #endregion
         public bool CanShowMainView()
         {
-            bool returnValue = this.WindowStartupMode > EnumWindowStartupMode.None && this.MainViewMode > EnumMainViewMode.None && this.MainViewMode < EnumMainViewMode.ImportGateway;
+            bool returnValue = this.WindowStartupMode > EnumWindowStartupMode.None && this.MainViewMode > EnumMainViewMode.None && this.MainViewMode < EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview;
             return returnValue;
         }
 

@@ -26,7 +26,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching
         [Obsolete("UWAGA/TODO: Właściwości konfiguracyjne ShowPrimitiveDocumentsByKinds i DefaultMainViewMode zostały dodane jako rozwiązanie tymczasowe, pozwalające na sterowanie widocznością modułu archiwum dokumentów.")]
         public static bool ShowPrimitiveDocumentsByKinds { get { return ConfigurationAppSettings.GetBoolean("ApplicationLauncherVeryAdvancedOption.ShowPrimitiveDocumentsByKinds", false); } }
         [Obsolete("UWAGA/TODO: Właściwości konfiguracyjne ShowPrimitiveDocumentsByKinds i DefaultMainViewMode zostały dodane jako rozwiązanie tymczasowe, pozwalające na sterowanie widocznością modułu archiwum dokumentów.")]
-        public static EnumMainViewMode DefaultMainViewMode { get { return ShowPrimitiveDocumentsByKinds ? EnumMainViewMode.PrimitiveDocuments : EnumMainViewMode.EDeclarations; } }
+        public static EnumMainViewMode DefaultMainViewMode { get { return ShowPrimitiveDocumentsByKinds ? EnumMainViewMode.PrimitiveDocumentsView : EnumMainViewMode.EDeclarationDocumentsView; } }
 
         public static bool ShowSkinGallery { get { return ConfigurationAppSettings.GetBoolean("ApplicationLauncherVeryAdvancedOption.ShowSkinGallery", false); } }
 

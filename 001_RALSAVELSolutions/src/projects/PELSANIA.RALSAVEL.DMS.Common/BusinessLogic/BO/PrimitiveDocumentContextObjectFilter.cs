@@ -1,8 +1,6 @@
 using System;
-using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.Azml;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
-using PELSANIA.RALSAVEL.DMS.Common.Resources;
 using System.Xml.Serialization;
 
 namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO

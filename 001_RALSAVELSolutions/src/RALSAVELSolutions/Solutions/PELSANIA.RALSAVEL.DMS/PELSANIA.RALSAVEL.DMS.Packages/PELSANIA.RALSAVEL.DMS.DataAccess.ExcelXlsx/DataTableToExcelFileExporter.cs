@@ -1,8 +1,6 @@
 using System.Xml.Serialization;
 using System.Data;
 
-using ICSharpCode.SharpZipLib.Core;
-using ICSharpCode.SharpZipLib.Zip;
 
 namespace PELSANIA.RALSAVEL.DMS.Common.ExcelXLSX
 {

@@ -16,7 +16,17 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
         [EnumDescription("Wykonano")]
         InfoDone,
         [EnumDescription("Sukces")]
-        Success
+        Success,
+        [EnumDescription("Informacja")]
+        Information,
+        [EnumDescription("Komunikat")]
+        Message,
+        [EnumDescription("OK")]
+        Ok,
+        [EnumDescription("Przetwarzanie")]
+        Processing,
+        [EnumDescription("Pytanie")]
+        Question
     }
 
     #endregion

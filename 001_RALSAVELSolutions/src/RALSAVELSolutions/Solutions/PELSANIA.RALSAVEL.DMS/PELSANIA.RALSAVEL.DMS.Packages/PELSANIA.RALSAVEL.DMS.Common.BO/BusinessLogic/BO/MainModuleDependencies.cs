@@ -10,7 +10,11 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO
         [EnumDescription("Windows")]
         Windows,
         [EnumDescription("DOS")]
-        DOS
+        DOS,
+        [EnumDescription("Windows")]
+        MicrosoftWindows = Windows,
+        [EnumDescription("Windows 64-bit")]
+        MicrosoftWindows64
     }
 
     public enum EnumWFProgram : short
@@ -32,7 +36,11 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO
         [EnumDescription("RALSAVEL Crm")]
         CRM = 8,
         [EnumDescription("RALSAVEL Fakturka")]
-        Fakturka = 9
+        Fakturka = 9,
+        [EnumDescription("RALSAVEL Rewizor")]
+        Rewizor = 10,
+        [EnumDescription("RALSAVEL DistMaster")]
+        DistMaster = 11
     }
 
     #endregion

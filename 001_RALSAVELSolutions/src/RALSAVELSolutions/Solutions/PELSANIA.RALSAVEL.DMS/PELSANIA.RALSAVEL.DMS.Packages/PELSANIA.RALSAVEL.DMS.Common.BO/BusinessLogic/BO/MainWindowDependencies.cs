@@ -14,7 +14,10 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO
     {
         None,
         ApplicationMainWindow,
-        ChildWindow
+        ChildWindow,
+        Normal,
+        MaximizedAndMain,
+        SchedulerSingleShot
     }
 
     #endregion
