@@ -27,7 +27,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.API.Helpers
 
         static PrimitivesHelper()
         {
-            PELSANIA.RALSAVEL.DMS.BusinessLogic.Helpers.AssemblyResolver.Init();
+            PELSANIA.RALSAVEL.DMS.Common.Helpers.AssemblyResolver.Init();
         }
 
         #endregion

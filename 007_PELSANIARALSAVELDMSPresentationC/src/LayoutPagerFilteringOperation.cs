@@ -1,5 +1,3 @@
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Filtering;
-
 namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Filtering
 {
     public class RefreshingLayoutPagerStateManagerEventArgsValue

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Helpers;
 

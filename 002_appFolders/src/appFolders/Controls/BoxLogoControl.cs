@@ -1,7 +1,6 @@
 using System.Windows.Forms;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Controls;
 
-namespace PELSANIA.RALSAVEL.DMS.App.Controls
+namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
 {
     public class BoxLogoControl : DevExpress.XtraEditors.XtraUserControl
     {
@@ -46,7 +45,7 @@ namespace PELSANIA.RALSAVEL.DMS.App.Controls
             // pictureBoxLogo
             // 
             this.pictureBoxLogo.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.pictureBoxLogo.Image = global::PELSANIA.RALSAVEL.DMS.App.Properties.Resources.ralsavel_logo_e_Deklaracje;
+            this.pictureBoxLogo.Image = global::PELSANIA.RALSAVEL.DMS.Presentation.Properties.Resources.ralsavel_logo_e_Deklaracje;
             this.pictureBoxLogo.Location = new System.Drawing.Point(20, 20);
             this.pictureBoxLogo.Name = "pictureBoxLogo";
             this.pictureBoxLogo.Size = new System.Drawing.Size(505, 195);

@@ -250,7 +250,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Common
         {
             get
             {
-                return (RestrictedContextInstanceClone.MainViewMode & MainViewModeEnum.EDeclarationDocumentsDataAccessImportPreviewModeFlag) == MainViewModeEnum.EDeclarationDocumentsDataAccessImportPreviewModeFlag;
+                return (RestrictedContextInstanceClone.MainViewMode & EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview) == EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview;
             }
         }
 

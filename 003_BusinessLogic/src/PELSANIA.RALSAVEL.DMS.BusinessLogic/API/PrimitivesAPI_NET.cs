@@ -175,7 +175,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.API
 
             if (restrictedContextInstance.ContextObjectFilter != null)
             {
-                int? tempResult = restrictedContextInstance.ContextObjectFilter.AreFirmOnlyPropertiesDefined() ? (int?)EnumPrimitiveDocumentKind.General : restrictedContextInstance.ContextObjectFilter.ContextObjectPrimitiveDocumentKindID;
+                int? tempResult = restrictedContextInstance.ContextObjectFilter.AreFirmOnlyPropertiesDefined() ? (int?)EnumPrimitiveDocumentKind.FirmRelated : restrictedContextInstance.ContextObjectFilter.ContextObjectPrimitiveDocumentKindID;
 
                 result = MsSqlHelper.GetNullableStructAsNullableEnumValue<int, EnumPrimitiveDocumentKind>(tempResult);
             } //if

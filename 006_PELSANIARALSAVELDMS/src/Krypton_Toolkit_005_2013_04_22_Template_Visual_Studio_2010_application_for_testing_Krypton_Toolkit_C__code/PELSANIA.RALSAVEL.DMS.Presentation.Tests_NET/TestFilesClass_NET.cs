@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 
-using PELSANIA.RALSAVEL.DMS.Common.DbHelpers.BusinessModel;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess;
 
@@ -40,7 +40,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
             FileContent fileContentInstance = null;
 
-            System.IO.FileInfo fileInfoInstance = PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.GetFileInfo(useWindowsForms);
+            System.IO.FileInfo fileInfoInstance = PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.GetFileInfo(useWindowsForms, null);
 
             while (fileInfoInstance != null)
 
@@ -112,7 +112,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
                     {
 
-                        fileInfoInstance = PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.GetFileInfo(useWindowsForms);
+                        fileInfoInstance = PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.GetFileInfo(useWindowsForms, null);
 
                     }
 
@@ -168,7 +168,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
         {
 
-            return PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.SaveFile(useWindowsForms, bytes, defaultFileName);
+            return PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.SaveFile(useWindowsForms, bytes, defaultFileName, null);
 
         }
 
@@ -264,7 +264,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
             strBld.AppendFormat("PathHelper.GetFullPath(RootWorkingFolderDirectoryPath): {1}{0}", Environment.NewLine, PathHelper.GetFullPath(restrictedContextInstance.RootWorkingFolderDirectoryPath));
 
-            PELSANIA.RALSAVEL.DMS.Presentation.Helpers.LogEx.Instance.ShowMessage(strBld.ToString(), "barButtonItemTest_ItemClick");
+            PELSANIA.RALSAVEL.DMS.Presentation.Helpers.LogEx.Instance.ShowMessage(strBld.ToString(), "barButtonItemTest_ItemClick", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
         }
 
@@ -286,7 +286,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
             string message = SignerHelper.SignEDeclarationFiles(PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance, separatedFilesNames, signedFilesSearchPattern, sourceDirectoryPath, null);
 
-            PELSANIA.RALSAVEL.DMS.Presentation.Helpers.LogEx.Instance.ShowMessage(message, "TestSignEDeclarationFiles");
+            PELSANIA.RALSAVEL.DMS.Presentation.Helpers.LogEx.Instance.ShowMessage(message, "TestSignEDeclarationFiles", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             return message;
 
@@ -302,7 +302,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
         {
 
-            SaveFilesToDb(restrictedContextInstance, PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.GetDirectoryPath(), "*.xml", EnumPrimitiveDocumentKind.EDeklaracja, firmID, shareholderID);
+            SaveFilesToDb(restrictedContextInstance, PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.GetDirectoryPath(), "*.xml", EnumPrimitiveDocumentKind.EDeclaration, firmID, shareholderID);
 
         }
 
@@ -338,7 +338,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
             {
 
-                primitiveDocumentID = PrimitiveDocumentDbHelper.InsertPrimitiveDocument(restrictedContextInstance, primitiveDocumentKindID, fileContent.Bytes, fileContent.Hash, fileContent.Info.Name, firmID, shareholderID);
+                primitiveDocumentID = PELSANIA.RALSAVEL.DMS.BusinessLogic.API.PrimitivesAPI_NET.InsertPrimitiveDocument(PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance, restrictedContextInstance, (int)primitiveDocumentKindID, -1, -1, fileContent.Bytes, fileContent.Info.Name, null, null);
 
             }
 
@@ -392,7 +392,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
             byte[] bytes = PrimitiveDocumentDbHelper.GetPrimitiveDocumentBinaryData(restrictedContextInstance, primitiveDocumentID, out fileName);
 
-            return PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.SaveFile(useWindowsForms, bytes, fileName);
+            return PELSANIA.RALSAVEL.DMS.Presentation.Helpers.ViewsFactory.Instance.FileDialogHelperInstance.SaveFile(useWindowsForms, bytes, fileName, null);
 
         }
 

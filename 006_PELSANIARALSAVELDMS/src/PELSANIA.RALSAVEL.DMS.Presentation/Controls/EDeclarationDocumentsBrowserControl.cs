@@ -16,7 +16,7 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess.Filtering;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 using PELSANIA.RALSAVEL.DMS.Presentation.Forms;
 using PELSANIA.RALSAVEL.DMS.Presentation.Helpers;
 

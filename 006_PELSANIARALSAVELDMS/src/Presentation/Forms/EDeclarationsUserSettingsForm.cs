@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common.Scheduler;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Configuration;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess.Filtering;
@@ -12,7 +13,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
     {
         protected BaseEDeclarationDocumentFoldersHolder FoldersHolder { get; private set; }
 
-        private EDeclarationsUserSettings eDeclarationsUserSettings = EDeclarationsUserSettings.Default;
+        private EDeclarationsUserSettings eDeclarationsUserSettings = EDeclarationsUserSettings.DefaultInstance;
 
         public EDeclarationsUserSettingsForm(BaseEDeclarationDocumentFoldersHolder foldersHolder)
         {
@@ -34,27 +35,27 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
             if (this.FoldersHolder is FileAccessEDeclarationDocumentFoldersHolder) {
                 this.checkedListBoxControlSchedulerTasks.Items.Add(
                     new DevExpress.XtraEditors.Controls.CheckedListBoxItem(
-                        EnumSchedulerTaskHandlerKinds.Importing,
+                        EnumSchedulerTaskHandlerKinds.ImportDocumentsTask,
                         "Importowanie"
                     )
                 );
             } else if (this.FoldersHolder is DataAccessEDeclarationDocumentFoldersHolder) {
                 this.checkedListBoxControlSchedulerTasks.Items.Add(
                     new DevExpress.XtraEditors.Controls.CheckedListBoxItem(
-                        EnumSchedulerTaskHandlerKinds.FullRefreshing,
+                        EnumSchedulerTaskHandlerKinds.RefreshFoldersContentTask,
                         "Odświeżanie wszystkiego"
                     )
                 );
             }
             this.checkedListBoxControlSchedulerTasks.Items.Add(
                 new DevExpress.XtraEditors.Controls.CheckedListBoxItem(
-                    EnumSchedulerTaskHandlerKinds.Verification,
+                    EnumSchedulerTaskHandlerKinds.ValidationTask,
                     "Weryfikacja"
                 )
             );
             this.checkedListBoxControlSchedulerTasks.Items.Add(
                 new DevExpress.XtraEditors.Controls.CheckedListBoxItem(
-                    EnumSchedulerTaskHandlerKinds.SendingReceiving,
+                    EnumSchedulerTaskHandlerKinds.GateSendReceiveTask,
                     "Wysyłanie/Odbieranie"
                 )
             );

@@ -5,6 +5,10 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers
         ApplicationWindow, 
         DllExportedWindow, 
         DataAccessImportDocumentsPreview, 
-        Default = ApplicationWindow
+        Default = ApplicationWindow,
+        Normal = ApplicationWindow,
+        Import = DataAccessImportDocumentsPreview,
+        NonRestricted = Default,
+        WapRepo
     }
 }

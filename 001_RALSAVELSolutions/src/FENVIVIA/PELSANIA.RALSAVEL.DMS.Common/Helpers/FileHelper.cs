@@ -229,6 +229,10 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
                 {
                     unformattedXmlText = Strings.RemoveInvisibleCharacters(unformattedXmlText);
                 }
+                if ((formatXmlMethod & FormatXmlMethod.RemoveEODsAndNewLines) == FormatXmlMethod.RemoveEODsAndNewLines)
+                {
+                    unformattedXmlText = unformattedXmlText.Replace("\u001A", string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
+                }
                 xmlDocument.LoadXml(unformattedXmlText);
 
                 if ((formatXmlMethod & FormatXmlMethod.WithXmlWriterSettings) == FormatXmlMethod.WithXmlWriterSettings)

@@ -5,12 +5,7 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using Csla;
-using PELSANIA.RALSAVEL.DMS.Common.Database;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common.DatabaseAccess;
 using System.Data.SqlClient;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Services.XMLDocumentHandling;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Services.DocumentInformation;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Services;
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess.Filtering
 {

@@ -1,5 +1,5 @@
 using System.Data;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Helpers;
+using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Common.DbHelpers;
 

@@ -8,15 +8,12 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.DataAccess;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing.Special;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing.XmlDoc;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.API;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Core;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlValidation;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Dictionaries;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators;
-using PELSANIA.RALSAVEL.DMS.Common.ApplicationState;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
@@ -386,7 +383,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common
         {
             return this.EDeclarationDocumentWorkflowStatusTypeID.HasValue
                 && EnumEDeclarationDocumentWorkflowStatusType.SignatureCreationStatus != this.EDeclarationDocumentWorkflowStatusTypeID.Value
-                && EnumEDeclarationDocumentWorkflowStatusType.ReadyToSignStatus != this.EDeclarationDocumentWorkflowStatusTypeID.Value
+                && EnumEDeclarationDocumentWorkflowStatusType.ToSignStatus != this.EDeclarationDocumentWorkflowStatusTypeID.Value
                 && EnumEDeclarationDocumentWorkflowStatusType.SignatureVerificationStatus != this.EDeclarationDocumentWorkflowStatusTypeID.Value
                 ;
         }
@@ -491,7 +488,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common
                 string signingString = GetFileContentEncodedString(false, ref encoding);
 
                 string signedXml = null;
-                if (signer.SignXmlText(signingString, encoding, ref signedXml))
+                if (signer.SignXmlText(signingString, encoding, out signedXml))
                 {
                     result = this.SetDocumentWorkflowStatus(new SetDocumentWorkflowStatusRequest
                     {
@@ -549,7 +546,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common
 
                 string xml = null;
 
-                if (signer.RemoveSignFromXmlText(signedXml, encoding, ref xml, isSignAction))
+                if (signer.RemoveSignFromXmlText(signedXml, encoding, out xml, isSignAction))
                     result = Strings.GetEncodedStringBytes(xml, XadesSigner.SignedXmlDefaultEncoding, true);
             }
 
@@ -806,7 +803,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common
         /// <inheritdoc cref="IEDeclarationDocumentHeaderParser.GetSignatureType"/>
         public EnumEDeclarationSignatureType GetSignatureType()
         {
-            EnumEDeclarationSignatureType result = EnumEDeclarationSignatureType.Unknown;
+            EnumEDeclarationSignatureType result = EnumEDeclarationSignatureType.None;
 
             string xml = null;
             GetXmlBody(false, out xml);

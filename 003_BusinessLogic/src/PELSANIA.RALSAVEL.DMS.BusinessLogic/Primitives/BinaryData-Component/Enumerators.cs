@@ -10,6 +10,8 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators
 
     public enum EnumBinaryDataKind
     {
+        [PELSANIA.RALSAVEL.DMS.Common.Helpers.EnumDescription("Nieokreślony")]
+        Undefined = -1,
         [PELSANIA.RALSAVEL.DMS.Common.Helpers.EnumDescription("Dokument tekstowy")]
         TXT = 1,
         [PELSANIA.RALSAVEL.DMS.Common.Helpers.EnumDescription("Dokument XML")]

@@ -5,7 +5,6 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common.Scheduler;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Views;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 

@@ -101,7 +101,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlValidation
 
         private void setting_ValidationEventHandler(object sender, ValidationEventArgs e)
         {
-            var message = string.Format("{0}.", Strings.TrimEndOfErrorMessage(e.Message));
+            var message = string.Format("Linia {0}, pozycja {1}: {2}.", e.Exception.LineNumber, e.Exception.LinePosition, Strings.TrimEndOfErrorMessage(e.Message));
             errorMessageBuilder.AppendLine(message);
 
             LastValidationErrorsCount += 1;

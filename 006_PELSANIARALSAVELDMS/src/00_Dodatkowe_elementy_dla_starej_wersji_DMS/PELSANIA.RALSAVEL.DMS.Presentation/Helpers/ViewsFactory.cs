@@ -1,21 +1,30 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
+using System.Xml.Xsl;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Extensions.Helpers;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Filtering;
 using SBX509;
 using DevExpress.Data.ProcessingModes;
 using DevExpress.XtraEditors;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Settings;
 
 namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 {
-	public class ViewsFactory : SimpleSyncObject, IViewsFactory, ICertificateSelector, ICombinedProgressViewFactoryEx
+	public class ViewsFactory : SimpleSyncObject, IViewsFactory, ICertificateSelector, ICombinedProgressViewFactoryEx, IDisposable
 	{
 		#region CLASS CONSTRUCTION AND DESTRUCTION CODE
 		/// <summary>
@@ -52,6 +61,11 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 
 				return returnValue;
 			}
+		}
+
+		public static ViewsFactory GetNewInstance()
+		{
+			return new ViewsFactory();
 		}
 
 		public static void DisposeInstance()
@@ -151,6 +165,12 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         #region Implementacja interfejsu IViewsFactory
         public ILogEx LogExInstance { get { return LogEx.Instance; } }
 
+        private Dictionary<int, Image> imagesByBinaryDataKindID;
+        public Dictionary<int, Image> ImagesByBinaryDataKindID
+        {
+            get { return this.imagesByBinaryDataKindID ?? (this.imagesByBinaryDataKindID = new Dictionary<int, Image> { { 0, Properties.Resources.Ribbon_New_16x16 } }); }
+        }
+
         public IViewsFactory ViewsFactoryInstance { get { return this; } }
 
         public IFileDialogHelper FileDialogHelperInstance { get { return FileDialogHelper.Instance; } }
@@ -185,6 +205,21 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
             return dialogResult;
         }
 
+        public DialogResult ShowMessage(RestrictedContext restrictedContextInstance, string messageText, string messageCaption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return this.ShowMessage(messageText, messageCaption, buttons, icon);
+        }
+
+        public void SetStatusMessageByShowMessage(RestrictedContext restrictedContextInstance, StatusMessageType statusMessageType, string messageFormat, params object[] args)
+        {
+            Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
+            if (mainForm != null)
+            {
+                mainForm.SetStatusMessage(statusMessageType, messageFormat, args);
+            }
+            this.ShowMessage(restrictedContextInstance, string.Format(messageFormat, args), statusMessageType.ToString(), MessageBoxButtons.OK, UIHelper.GetMessageBoxIcon(statusMessageType));
+        }
+
 		public Form CreateDataAccessImportDocumentsPreview(IBaseEDeclarationDocumentFoldersHolder foldersHolder)
 		{
 			return this.CreateMainForm(MainFormMode.DataAccessImportDocumentsPreview, foldersHolder);
@@ -195,10 +230,73 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 			return new Forms.MainForm(formMode, foldersHolder as BaseEDeclarationDocumentFoldersHolder);
 		}
 
+		public Form CreateMainForm(MainFormMode formMode)
+		{
+			return this.CreateMainForm(formMode, null);
+		}
+
+		public Form CreateMainForm(IMainState mainState)
+		{
+			bool importPreview = (mainState.RestrictedContextInstanceClone.MainViewMode & EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview) == EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview;
+			return this.CreateMainForm(importPreview ? MainFormMode.Import : MainFormMode.Normal, mainState.FoldersHolder as IBaseEDeclarationDocumentFoldersHolder);
+		}
+
+		public Form CreateMessageViewerForm(string caption, string message, bool highlightXml, bool showCloseButton)
+		{
+			return new Forms.MessageViewerForm(caption, message, highlightXml, showCloseButton);
+		}
+
+		public Form CreateImageViewerForm(string caption, Image image, bool showCloseButton)
+		{
+			Form form = new Form { Text = caption, Size = new Size(800, 600) };
+			form.Controls.Add(new PictureBox { Dock = DockStyle.Fill, Image = image, SizeMode = PictureBoxSizeMode.Zoom });
+			AddCloseButton(form, showCloseButton);
+			return form;
+		}
+
+		public Form CreateHtmlXmlViewerForm(string caption, string htmlText, string xmlText, bool highlightXml, bool showCloseButton)
+		{
+			Form form = new Form { Text = caption, Size = new Size(800, 600) };
+			TabControl tabControl = new TabControl { Dock = DockStyle.Fill };
+			TabPage tabPageHtml = new TabPage("HTML");
+			tabPageHtml.Controls.Add(new WebBrowser { Dock = DockStyle.Fill, DocumentText = htmlText ?? String.Empty });
+			TabPage tabPageXml = new TabPage("XML");
+			tabPageXml.Controls.Add(new Forms.MessageViewerForm(caption, xmlText, highlightXml, false) { TopLevel = false, FormBorderStyle = FormBorderStyle.None, Dock = DockStyle.Fill, Visible = true });
+			tabControl.TabPages.AddRange(new[] { tabPageHtml, tabPageXml });
+			form.Controls.Add(tabControl);
+			AddCloseButton(form, showCloseButton);
+			return form;
+		}
+
+		private static void AddCloseButton(Form form, bool showCloseButton)
+		{
+			if (showCloseButton)
+			{
+				Button buttonClose = new Button { Text = "Zamknij", Dock = DockStyle.Bottom };
+				buttonClose.Click += (sender, e) => form.Close();
+				form.Controls.Add(buttonClose);
+			}
+		}
+
+		public string GetWindowCaption()
+		{
+			return this.GetWindowCaption((string)null);
+		}
+
+		public string GetWindowCaption(RestrictedContext restrictedContextInstance, string windowCaption)
+		{
+			return this.GetWindowCaption(windowCaption);
+		}
+
         public string GetWindowCaption(string windowCaption)
         {
 		    return Strings.Join(" - ", new[] { AssemblyHelper.DefaultTitle, windowCaption });
         }
+
+		public void ShowMdiChildFormInContainerForm(RestrictedContext restrictedContextInstance, Form mdiChildForm, string containerFormText, bool showDialog)
+		{
+			this.ShowMdiChildFormInContainerForm(mdiChildForm, containerFormText, showDialog);
+		}
 
 		public void ShowMdiChildFormInContainerForm(Form mdiChildForm, string containerFormText, Boolean showDialog)
         {
@@ -241,6 +339,11 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
             {
                 childForm.Dispose();
             }
+        }
+
+        public Form GetContainerForm(RestrictedContext restrictedContextInstance, string containerFormText, bool showDialog)
+        {
+            return this.GetContainerForm(containerFormText, showDialog);
         }
 
         public Form GetContainerForm(string containerFormText, Boolean showDialog)
@@ -334,6 +437,112 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
                 containerForm.Dispose();
             }
         }
+
+        public FileContent GetFileContent(RestrictedContext restrictedContextInstance, string filePath, bool zipBytes)
+        {
+            return this.GetFileContent(restrictedContextInstance, filePath, AdvancedOption.UseWindowsFormsFileDialogs, null, zipBytes);
+        }
+
+        public FileContent GetFileContent(RestrictedContext restrictedContextInstance, string filePath, bool useWindowsForms, long? maxFileLengthInBytes, bool zipBytes)
+        {
+            FileInfo fileInfo = String.IsNullOrEmpty(filePath) ? FileDialogHelper.Instance.GetFileInfo(useWindowsForms, null) : FileDialogHelper.Instance.GetFileInfoFromFilePath(filePath);
+            if (fileInfo == null)
+            {
+                return null;
+            }
+            if (maxFileLengthInBytes.HasValue && fileInfo.Length > maxFileLengthInBytes.Value)
+            {
+                this.ShowMessage(restrictedContextInstance, String.Format("Rozmiar pliku ({0} bajtów) przekracza ograniczenie ({1} bajtów); plik: [{2}].", fileInfo.Length, maxFileLengthInBytes.Value, fileInfo.FullName), "Rozmiar pliku większy niż ograniczenie", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return null;
+            }
+            return FileHelper.GetFileContent(new FileContentRequest { Info = fileInfo, GetBytes = true, GetHash = true, ZipBytes = zipBytes });
+        }
+
+        public bool PrintUpoReport(object document)
+        {
+            return Reports.UpoReport.ShowReport(document as BaseEDeclarationDocument, false, false, true);
+        }
+
+        public string TransformJPKFile(RestrictedContext restrictedContextInstance, string sourceFilePath)
+        {
+            FileContent fileContent = this.GetFileContent(restrictedContextInstance, sourceFilePath, false);
+            if (fileContent == null)
+            {
+                return null;
+            }
+            XmlDocument document = new XmlDocument { XmlResolver = null };
+            document.Load(new MemoryStream(fileContent.Bytes));
+            string kodFormularza = document.SelectSingleNode("//*[local-name() = 'Naglowek']/*[local-name() = 'KodFormularza']").InnerText;
+            int wariantFormularza = Convert.ToInt32(document.SelectSingleNode("//*[local-name() = 'Naglowek']/*[local-name() = 'WariantFormularza']").InnerText);
+            string transformText = PrimitiveDocumentDbHelper.GetPrimitiveDocumentTransform(restrictedContextInstance, kodFormularza, wariantFormularza, false);
+            if (String.IsNullOrEmpty(transformText))
+            {
+                this.ShowMessage(restrictedContextInstance, String.Format("Brak transformaty dla formularza {0} (wariant {1}).", kodFormularza, wariantFormularza), "Transformacja pliku JPK", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return null;
+            }
+            XslCompiledTransform transform = new XslCompiledTransform();
+            transform.Load(XmlReader.Create(new StringReader(transformText)));
+            using (StringWriter writer = new StringWriter())
+            {
+                transform.Transform(document, null, writer);
+                return writer.ToString();
+            }
+        }
+
+        public ILayoutPagerStateManager CreateLayoutPagerStateManager()
+        {
+            return this.CreateLayoutPagerStateManager(this.LayoutPagerControl);
+        }
+
+        public ILayoutPagerStateManager CreateLayoutPagerStateManager(ILayoutPagerControl layoutPagerControl)
+        {
+            return layoutPagerControl != null ? layoutPagerControl.LayoutPagerStateManager : null;
+        }
+
+        public ILayoutPagerControl LayoutPagerControl { get { return null; } }
+
+        public ILayoutPagerStateManager LayoutPagerStateManager { get { return null; } }
+
+        public bool SchedulerTasksTimerEnabled
+        {
+            get
+            {
+                Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
+                return mainForm != null && mainForm.SchedulerTasksTimerEnabled;
+            }
+            set
+            {
+                Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
+                if (mainForm != null)
+                {
+                    mainForm.SchedulerTasksTimerEnabled = value;
+                }
+            }
+        }
+
+        public Control InnerContainerGroupControlContainerControl { get { return null; } }
+
+        public void FillControls(out string caption)
+        {
+            caption = this.GetWindowCaption();
+        }
+
+        public void ActivateControls(bool active)
+        {
+            Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
+            if (mainForm != null)
+            {
+                mainForm.Enabled = active;
+            }
+        }
+
+        public void EnsureHandleFocusedRowChanged()
+        {
+        }
+
+        public void CloseEditor()
+        {
+        }
         #endregion
 
         #region Implementacja interfejsu ICombinedProgressViewFactory
@@ -348,7 +557,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         {
             TElX509Certificate result = null;
 
-            using (var selWinCertFrom = new Forms.SelWinCertForm())
+            using (var selWinCertFrom = new BusinessLogic.Forms.SelWinCertForm())
             {
                 var dialogResult = selWinCertFrom.ShowDialog();
 
@@ -364,6 +573,11 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
             }
 
             return result;
+        }
+
+        public AuthorizationData FillAuthorizationData(AuthorizationData data)
+        {
+            return CertificateSelector.Instance.FillAuthorizationData(data);
         }
         #endregion
 

@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 
 namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
 {

@@ -12,6 +12,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
     using DevExpress.XtraEditors;
 
     using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
+    using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
     using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 
     public static class UIHelper {
@@ -227,6 +228,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
 
                 case StatusMessageType.Processing:
                 case StatusMessageType.Information:
+                case StatusMessageType.Question:
                     return Color.Black;
 
                 case StatusMessageType.Success:
@@ -265,7 +267,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
             return null;
         }
 
-        public static BarShortcut GetItemShortcut(Keys? itemShortcutKey, Keys? itemShortcutSecondKey) {
+        public static BarShortcut GetItemShortcut(Keys? itemShortcutKey, Keys? itemShortcutSecondKey = null) {
             BarShortcut barShortcutSetStatusMessage = null;
 
             if (itemShortcutKey != null) {

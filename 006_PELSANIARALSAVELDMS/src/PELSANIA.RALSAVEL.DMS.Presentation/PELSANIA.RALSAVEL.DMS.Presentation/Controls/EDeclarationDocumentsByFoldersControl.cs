@@ -6,10 +6,14 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.Common;
-using PELSANIA.RALSAVEL.DMS.Common.DbHelpers.BusinessModel;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Filtering;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 using PELSANIA.RALSAVEL.DMS.Presentation.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Tests;
 using DevExpress.XtraBars;
@@ -25,7 +29,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
     /// Kontrolka zawierająca listę folderów e-deklaracji.
     /// </summary>
     public partial class EDeclarationDocumentsByFoldersControl : DevExpress.XtraEditors.XtraUserControl,
-        ICombinedProgressViewFactoryEx
+        ICombinedProgressViewFactoryEx, IHasSchedulerTasksTimerEnabled
     {
         private ProgressViewDockPanel progressViewDockPanel;
         private EDeclarationDocumentsBrowserControl eDeclarationDocumentsBrowserControl;
@@ -110,7 +114,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
                 EnsureFoldersHolder();
                 
                 this.dockPanelForTreeListFolders.Text = string.Format("e-Deklaracje {0}"
-                    , FoldersHolder.RestrictedContextInstanceClone.ContextAssociatedApplicationName);
+                    , FoldersHolder.RestrictedContextInstanceClone.WFProgramPK.WFProgramName);
 
                 FoldersHolder.ControlForBindingListChangedEvent = this;
 
@@ -173,8 +177,8 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
         {
             if (this.FoldersHolder == null)
             {
-                this.FoldersHolder = BaseEDeclarationDocumentFoldersHolder.GetNewInstance(RestrictedContext.Instance,
-                    ViewsFactory.Instance);
+                this.FoldersHolder = MainState.GetNewInstance(RestrictedContext.InstanceForThread,
+                    ViewsFactory.Instance).EnsureFoldersHolder(this);
             }
             this.FoldersHolder.FormMode = FormMode;
             this.InitDockPanelForTreeListFoldersImageIndex(this.FoldersHolder.RestrictedContextInstanceClone.IsNoServerNoDatabaseMode);
@@ -254,7 +258,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
         {
             try
             {
-                string testButtonAction = ApplicationLauncherVeryAdvancedOption.TestButtonAction;
+                string testButtonAction = ApplicationLauncherVeryAdvancedOption.TestEDeclarationsButtonAction;
                 
                 if (!string.IsNullOrEmpty(testButtonAction)
                     && (LogEx.Instance.ShowMessage(string.Format("Czy wykonać testową akcję - \"{0}\"?", testButtonAction)
@@ -283,7 +287,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
                         if (eDeclarationDocumentID > -1)
                         {
                             const bool downloadAllBigFiles = false;
-                            TestFilesClass_NET.GetFileFromDb(RestrictedContext.Instance, downloadAllBigFiles
+                            TestFilesClass_NET.GetFileFromDb(RestrictedContext.InstanceForThread, downloadAllBigFiles
                                 , eDeclarationDocumentID);
                             EDeclarationsHelper.Instance.ShowLastUpoReport(eDeclarationDocumentID);
                         }
@@ -321,6 +325,21 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
         public List<BaseEDeclarationDocument> GetFilteredData()
         {
             return ((IFilteredDataFactory)this).GetFilteredData<BaseEDeclarationDocument>();
+        }
+
+        public ILayoutPagerControl LayoutPagerControl { get { return null; } }
+
+        public ILayoutPagerStateManager LayoutPagerStateManager { get { return null; } }
+
+        public void EnsureHandleFocusedRowChanged()
+        {
+            this.eDeclarationDocumentsBrowserControl.SetFolder(this.treeListFolders.GetDataRecordByNode(this.treeListFolders.FocusedNode) as BaseEDeclarationDocumentFolder);
+        }
+
+        public bool SchedulerTasksTimerEnabled
+        {
+            get { return ViewsFactory.Instance.SchedulerTasksTimerEnabled; }
+            set { ViewsFactory.Instance.SchedulerTasksTimerEnabled = value; }
         }
 
         #endregion

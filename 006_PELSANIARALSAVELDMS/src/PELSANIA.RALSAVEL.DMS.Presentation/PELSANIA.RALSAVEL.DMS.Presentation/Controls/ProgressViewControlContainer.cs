@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 
 using DevExpress.XtraBars.Docking;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.SqlServer.Core;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using ImageCollection = DevExpress.Utils.ImageCollection;
 using ImageList = System.Windows.Forms.ImageList;

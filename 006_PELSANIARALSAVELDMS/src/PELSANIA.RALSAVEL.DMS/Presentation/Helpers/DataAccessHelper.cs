@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.SqlServer.Core;
-using PELSANIA.RALSAVEL.DMS.Common.DbHelpers.BusinessModel;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using DevExpress.XtraBars;
 

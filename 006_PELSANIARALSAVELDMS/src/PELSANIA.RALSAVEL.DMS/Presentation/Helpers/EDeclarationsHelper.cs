@@ -2,8 +2,10 @@ using System.Windows.Forms;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess.Filtering;
-using PELSANIA.RALSAVEL.DMS.Common.DbHelpers.BusinessModel;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
+using PELSANIA.RALSAVEL.DMS.Common.Helpers;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
 using PELSANIA.RALSAVEL.DMS.Presentation.Reports;
 
 namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
@@ -42,12 +44,12 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 
         private BaseEDeclarationDocumentFoldersHolder GetFoldersHolderNewInstanceWithRootFoldersList(RestrictedContext restrictedContextInstance, IViewsFactory viewsFactoryInstance)
         {
-            return BaseEDeclarationDocumentFoldersHolder.GetNewInstance(restrictedContextInstance, viewsFactoryInstance, true);
+            return BaseEDeclarationDocumentFoldersHolder.GetNewInstance(MainState.GetNewInstance(restrictedContextInstance, viewsFactoryInstance), true);
         }
 
         public BaseEDeclarationDocumentFoldersHolder GetFoldersHolderNewInstanceWithRootFoldersList()
         {
-            return GetFoldersHolderNewInstanceWithRootFoldersList(RestrictedContext.Instance, ViewsFactory.Instance);
+            return GetFoldersHolderNewInstanceWithRootFoldersList(RestrictedContext.InstanceForThread, ViewsFactory.Instance);
         }
 
         private DataAccessEDeclarationDocument GetEDeclarationDocument(long primitiveDocumentID, RestrictedContext restrictedContextInstance, IViewsFactory viewsFactoryInstance)
@@ -63,7 +65,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 
         public DataAccessEDeclarationDocument GetEDeclarationDocument(long primitiveDocumentID)
         {
-            return GetEDeclarationDocument(primitiveDocumentID, RestrictedContext.Instance, ViewsFactory.Instance);
+            return GetEDeclarationDocument(primitiveDocumentID, RestrictedContext.InstanceForThread, ViewsFactory.Instance);
         }
 
         public bool ShowLastUpoReport(long primitiveDocumentID)

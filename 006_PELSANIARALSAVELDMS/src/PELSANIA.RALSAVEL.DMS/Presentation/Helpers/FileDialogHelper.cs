@@ -99,47 +99,73 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         /// <returns>Sciezka do wybranego pliku.</returns>
         public string GetFilePath(bool useWindowsForms)
         {
+            return this.GetFilePath(useWindowsForms, null);
+        }
+
+        public bool SaveFileExecutedAtLeastOnce { get; private set; }
+
+        public FileInfo GetFileInfoFromFilePath(string filePath)
+        {
+            return !String.IsNullOrEmpty(filePath) ? new FileInfo(filePath) : null;
+        }
+
+        public FileInfo GetFileInfo(bool useWindowsForms, string fileDialogFilter)
+        {
+            return this.GetFileInfoFromFilePath(this.GetFilePath(useWindowsForms, fileDialogFilter));
+        }
+
+        public string GetFilePath(bool useWindowsForms, string fileDialogFilter)
+        {
+            string[] filePaths = this.GetFilePaths(useWindowsForms, fileDialogFilter, false);
+            return filePaths != null && filePaths.Length > 0 ? filePaths[0] : null;
+        }
+
+        public string[] GetFilePaths(bool useWindowsForms, string fileDialogFilter, bool multiselect)
+        {
             if (!useWindowsForms)
             {
-                return this.GetFilePath_WPF();
+                return this.GetFilePaths_WPF(fileDialogFilter ?? this.DefaultOpenFileDialogFilter, multiselect);
             }
             else
             {
-                return this.GetFilePath_WindowsForms();
+                return this.GetFilePaths_WindowsForms(fileDialogFilter ?? this.DefaultOpenFileDialogFilter, multiselect);
             }
         }
+
         /// <summary>
-        /// Dialog do wybierania pliku wg DefaultOpenFileDialogFilter. Używa WindowsForms.
+        /// Dialog do wybierania plików. Używa WindowsForms.
         /// </summary>
-        /// <returns>Sciezka do wybranego pliku.</returns>
-        private string GetFilePath_WindowsForms()
+        /// <returns>Sciezki do wybranych plików.</returns>
+        private string[] GetFilePaths_WindowsForms(string fileDialogFilter, bool multiselect)
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = this.DefaultOpenFileDialogFilter;
+            openFileDialog.Filter = fileDialogFilter;
+            openFileDialog.Multiselect = multiselect;
             DialogResult dialogResult = openFileDialog.ShowDialog();
-            string selectedFileName = null;
+            string[] selectedFileNames = null;
             if (dialogResult == DialogResult.OK)
             {
-                selectedFileName = openFileDialog.FileName;
+                selectedFileNames = openFileDialog.FileNames;
             }
-            return selectedFileName;
+            return selectedFileNames;
         }
 
         /// <summary>
         /// Dialog do wybierania pliku wg DefaultOpenFileDialogFilter. Używa WPF.
         /// </summary>
         /// <returns>Sciezka do wybranego pliku.</returns>
-        private string GetFilePath_WPF()
+        private string[] GetFilePaths_WPF(string fileDialogFilter, bool multiselect)
         {
             Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
-            openFileDialog.Filter = this.DefaultOpenFileDialogFilter;
+            openFileDialog.Filter = fileDialogFilter;
+            openFileDialog.Multiselect = multiselect;
             bool? resultDialog = openFileDialog.ShowDialog();
-            string selectedFileName = null;
+            string[] selectedFileNames = null;
             if (resultDialog == true)
             {
-                selectedFileName = openFileDialog.FileName;
+                selectedFileNames = openFileDialog.FileNames;
             }
-            return selectedFileName;
+            return selectedFileNames;
         }
 
         /// <summary>
@@ -151,33 +177,49 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         /// <returns>Sciezka zapisanego pliku.</returns>
         public string SaveFile(bool useWindowsForms, byte[] bytes, string defaultFileName)
         {
+            return this.SaveFile(useWindowsForms, bytes, defaultFileName, null);
+        }
+
+        public string SaveFile(bool useWindowsForms, byte[] bytes, string defaultFileName, string fileDialogFilter)
+        {
+            string selectedFileName;
             if (!useWindowsForms)
             {
-                return this.SaveFile_WPF(bytes, defaultFileName);
+                selectedFileName = this.SaveFile_WPF(bytes, defaultFileName, fileDialogFilter ?? this.DefaultSaveFileDialogFilter);
             }
             else
             {
-                return this.SaveFile_WindowsForms(bytes, defaultFileName);
+                selectedFileName = this.SaveFile_WindowsForms(bytes, defaultFileName, fileDialogFilter ?? this.DefaultSaveFileDialogFilter);
             }
+            this.SaveFileExecutedAtLeastOnce |= selectedFileName != null;
+            return selectedFileName;
         }
 
-        private string SaveFile_WindowsForms(byte[] bytes, string defaultFileName)
+        /// <summary>
+        /// Dialog wyboru ścieżki zapisywanego pliku (bez zapisu danych).
+        /// </summary>
+        public string SaveFile(bool useWindowsForms, string defaultFileName, string fileDialogFilter)
+        {
+            return this.SaveFile(useWindowsForms, null, defaultFileName, fileDialogFilter);
+        }
+
+        private string SaveFile_WindowsForms(byte[] bytes, string defaultFileName, string fileDialogFilter)
         {
             // zapisać plik z danymi
             string selectedFileName = null;
-            if (bytes != null)
             {
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 if (!string.IsNullOrEmpty(defaultFileName))
                 {
                     saveFileDialog.FileName = defaultFileName;
                 }
-                saveFileDialog.Filter = this.DefaultSaveFileDialogFilter;
+                saveFileDialog.Filter = fileDialogFilter;
                 saveFileDialog.AddExtension = true;
                 DialogResult dialogResult = saveFileDialog.ShowDialog();
                 if (dialogResult == DialogResult.OK)
                 {
                     selectedFileName = saveFileDialog.FileName;
+                    if (bytes != null)
                     using (Stream stream = saveFileDialog.OpenFile())
                     {
                         stream.Write(bytes, 0, bytes.Length);
@@ -187,23 +229,23 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
             return selectedFileName;
         }
 
-        private string SaveFile_WPF(byte[] bytes, string defaultFileName)
+        private string SaveFile_WPF(byte[] bytes, string defaultFileName, string fileDialogFilter)
         {
             // zapisać plik z danymi
             string selectedFileName = null;
-            if (bytes != null)
             {
                 Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
                 if (!string.IsNullOrEmpty(defaultFileName))
                 {
                     saveFileDialog.FileName = defaultFileName;
                 }
-                saveFileDialog.Filter = this.DefaultSaveFileDialogFilter;
+                saveFileDialog.Filter = fileDialogFilter;
                 saveFileDialog.AddExtension = true;
                 bool? resultDialog = saveFileDialog.ShowDialog();
                 if (resultDialog == true)
                 {
                     selectedFileName = saveFileDialog.FileName;
+                    if (bytes != null)
                     using (Stream stream = saveFileDialog.OpenFile())
                     {
                         stream.Write(bytes, 0, bytes.Length);

@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
 
@@ -32,6 +34,18 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         {
         }
         #endregion Singleton
+
+        public RestrictedContext FirstRestrictedContextInstance { get; private set; }
+
+        public bool InitFirstRestrictedContextInstance(RestrictedContext restrictedContextInstance)
+        {
+            bool result = this.FirstRestrictedContextInstance == null && restrictedContextInstance != null;
+            if (result)
+            {
+                this.FirstRestrictedContextInstance = restrictedContextInstance;
+            }
+            return result;
+        }
 
         private LogExOutputType? outputType = null;
         public LogExOutputType OutputType
@@ -193,7 +207,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
             catch
             {
             }
-            return this.ShowMessage(LogExOutputType.MessageBox, messageText, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return this.ShowMessage(LogExOutputType.ShowMessage, messageText, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -209,7 +223,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 
         public DialogResult ShowMessage(string messageText, string messageCaption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return this.ShowMessage(LogExOutputType.MessageBox, messageText, messageCaption, buttons, icon);
+            return this.ShowMessage(LogExOutputType.ShowMessage, messageText, messageCaption, buttons, icon);
         }
 
         public DialogResult ShowMessage(string messageText)
@@ -223,7 +237,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         private DialogResult ShowMessage(LogExOutputType outputTypeLocal, string messageText, string messageCaption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             DialogResult dialogResult = DialogResult.None;
-            if ((outputTypeLocal & LogExOutputType.MessageBox) == LogExOutputType.MessageBox)
+            if ((outputTypeLocal & LogExOutputType.ShowMessage) == LogExOutputType.ShowMessage)
             {
                 try
                 {

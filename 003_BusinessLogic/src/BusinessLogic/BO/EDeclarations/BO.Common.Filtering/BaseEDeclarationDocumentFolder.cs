@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Filtering;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Enumerators;
@@ -226,7 +227,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
             return result;
         }
 
-        public virtual List<BaseEDeclarationDocument> GetTotalChildrenDocumentsList(bool onlySelected, EnumEDeclarationDocumentFolder[] toIgnoreEDeclarationDocumentFolderIDs)
+        public virtual List<BaseEDeclarationDocument> GetTotalChildrenDocumentsList(bool onlySelected, params EnumEDeclarationDocumentFolder[] toIgnoreEDeclarationDocumentFolderIDs)
         {
             var result = new List<BaseEDeclarationDocument>();
 
@@ -482,6 +483,29 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
             return result;
         }
 
+        public IEnumerable<MenuDocumentsOperationItem> GetReadOnlyFirstMenuDocumentsOperationItems()
+        {
+            return GetMenuDocumentsOperationItems(GetReadOnlyFirstMenuOperationItems());
+        }
+
+        public IEnumerable<MenuDocumentsOperationItem> GetReadOnlySecondMenuDocumentsOperationItems()
+        {
+            return GetMenuDocumentsOperationItems(GetReadOnlySecondMenuOperationItems());
+        }
+
+        private static IEnumerable<MenuDocumentsOperationItem> GetMenuDocumentsOperationItems(IEnumerable<MenuOperationItem> menuOperationItems)
+        {
+            return menuOperationItems.Select(item => new MenuDocumentsOperationItem
+            {
+                OperationName = item.OperationName,
+                OperationTip = item.OperationTip,
+                OperationHandler = item.OperationHandler,
+                ImageIndex = item.ImageIndex,
+                ItemShortcutKey = item.ItemShortcutKey,
+                ItemShortcutSecondKey = item.ItemShortcutSecondKey
+            }).ToList().AsReadOnly();
+        }
+
         public IEnumerable<MenuOperationItem> GetReadOnlyFirstMenuOperationItems()
         {
             if (readOnlyFirstMenuOperationItems == null)
@@ -606,7 +630,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
             // Usunięcie plików nie ma sensu, jeżeli aktywne okno jest oknem podglądu ai_DemDataAccessEDeclarationDocumentsWindow
 
             if (FoldersHolder.ParentMainState.RestrictedContextInstanceClone.MainViewMode
-                < EnumBusinessObjectStateMainViewMode.DemDataAccessEDeclarationDocumentsWindow)
+                < EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview)
             {
                 if (this is DataAccessEDeclarationDocumentFolder)
                 {
@@ -892,7 +916,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
                 ,
                 Image = PELSANIA.RALSAVEL.DMS.Presentation.Core.Properties.Resources.Operacja_16x16_odswiez_wszystko
                 ,
-                ItemType = result.Any() ? ContextMenuOperationItemType.Separator : ContextMenuOperationItemType.Normal
+                ItemType = result.Any() ? ContextMenuOperationItemType.BeginGroup : ContextMenuOperationItemType.Normal
             }
                 );
 
@@ -943,7 +967,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
             // Usunięcie plików nie ma sensu, jeżeli aktywne okno jest oknem podglądu ai_DemDataAccessEDeclarationDocumentsWindow
 
             if (FoldersHolder.ParentMainState.RestrictedContextInstanceClone.MainViewMode
-                < EnumBusinessObjectStateMainViewMode.DemDataAccessEDeclarationDocumentsWindow)
+                < EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview)
             {
                 if (this is DataAccessEDeclarationDocumentFolder)
                 {
@@ -1188,7 +1212,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
                     ,
                     OperationHandler = ToggleContextDocumentSelected
                     ,
-                    ItemType = ContextMenuOperationItemType.Checkbox
+                    ItemType = ContextMenuOperationItemType.Check
                     ,
                     IsChecked = contextDocument.Selected
                 }
@@ -1232,7 +1256,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
             {
                 if (result.Any() && contextMenuKindOperationItems.Any())
                 {
-                    contextMenuKindOperationItems.First().ItemType ^= ContextMenuOperationItemType.Separator;
+                    contextMenuKindOperationItems.First().ItemType ^= ContextMenuOperationItemType.BeginGroup;
                 }
 
                 result.AddRange(contextMenuKindOperationItems);
@@ -1279,7 +1303,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
                     var toDoAfterFinishedTaskHandlerList = new List<ITaskHandler>()
                     {GateSendReceiveTaskHandler.GetNewInstance(FoldersHolder)};
 
-                    if (EDeclarationsUserSettings.DefaultInstance.SignatureType == EnumEDeclarationSignatureType.XmlDocumentSignature)
+                    if (EDeclarationsUserSettings.DefaultInstance.SignatureType == EnumEDeclarationSignatureType.QualifiedCertificate)
                         SignerHelper.SignEDeclarationDocuments(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, null, out fileName, null);
                     else
                         SignerHelper.SignEDeclarationDocumentsUsingAuthorizationData(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, null, out fileName, null);
@@ -1295,7 +1319,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
                 var documentsList = GetDocumentsList(true);
 
                 string fileName;
-                if (EDeclarationsUserSettings.DefaultInstance.SignatureType == EnumEDeclarationSignatureType.XmlDocumentSignature)
+                if (EDeclarationsUserSettings.DefaultInstance.SignatureType == EnumEDeclarationSignatureType.QualifiedCertificate)
                     SignerHelper.SignEDeclarationDocuments(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, null, out fileName, null);
                 else
                     SignerHelper.SignEDeclarationDocumentsUsingAuthorizationData(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, null, out fileName, null);
@@ -1314,7 +1338,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
 
         protected virtual void RemoveSignFromEDeclarationDocuments(bool isSignAction)
         {
-            var destinationEDeclarationDocumentWorkflowStatusType = FoldersHolder.GetEDeclarationDocumentWorkflowStatusTypeByEDeclarationDocumentWorkflowStatusTypeID(isSignAction ? EnumEDeclarationDocumentWorkflowStatusType.ChangingSignStatus : EnumEDeclarationDocumentWorkflowStatusType.RemovingSignStatus);
+            var destinationEDeclarationDocumentWorkflowStatusType = FoldersHolder.GetEDeclarationDocumentWorkflowStatusTypeByEDeclarationDocumentWorkflowStatusTypeID(isSignAction ? EnumEDeclarationDocumentWorkflowStatusType.SignedStatus : EnumEDeclarationDocumentWorkflowStatusType.ToSignStatus);
 
             if (destinationEDeclarationDocumentWorkflowStatusType != null)
             {

@@ -5,7 +5,6 @@ using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.ConfigurationModule;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using Csla;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess;

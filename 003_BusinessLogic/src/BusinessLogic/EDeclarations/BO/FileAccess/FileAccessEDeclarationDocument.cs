@@ -3,7 +3,6 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common;
-using PELSANIA.RALSAVEL.DMS.Common.Enumerators;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using Csla;
 using System;
@@ -441,7 +440,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess
             createdDate = null;
             if (!string.IsNullOrEmpty(ErrorFilePath))
             {
-                FileContent fileData = FileHelper.GetFileContentWithEncodedString(ErrorFilePath, false, EDeclarationValidationMessageDefaultEncoding);
+                FileContent fileData = FileHelper.GetFileContentWithEncodedString(ErrorFilePath, false, EDeclarationValidationMessageDefaultEncoding, true, null, false);
                 message = fileData?.EncodedString;
 
                 if (fileData != null && fileData.Info != null)
@@ -502,7 +501,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess
             if (lastSignStatusData != null)
             {
                 byte[] signedData = lastSignStatusData.GetUnchangedBinaryData();
-                data = RemoveSignFromFileContentSignedBinaryData(signedData, signer ?? new BusinessLogic.Core.Helpers.XmlSigning.XadesSigner(null));
+                data = RemoveSignFromFileContentSignedBinaryData(signedData, signer ?? new BusinessLogic.Core.Helpers.XmlSigning.XadesSigner(null), false);
             }
             else
             {
@@ -519,9 +518,9 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess
             bool? hasSpecifiedStatusOrNull = null;
             if (EDeclarationDocumentWorkflowStatusTypeID.HasValue)
             {
-                if (EnumEDeclarationDocumentWorkflowStatusType.ValidationOkStatus != EDeclarationDocumentWorkflowStatusTypeID)
+                if (EnumEDeclarationDocumentWorkflowStatusType.WorkingStatus != EDeclarationDocumentWorkflowStatusTypeID)
                 {
-                    hasSpecifiedStatusOrNull = EnumEDeclarationDocumentWorkflowStatusType.ValidationFailedStatus != EDeclarationDocumentWorkflowStatusTypeID;
+                    hasSpecifiedStatusOrNull = EnumEDeclarationDocumentWorkflowStatusType.ValidationErrorStatus != EDeclarationDocumentWorkflowStatusTypeID;
                 }
             }
 

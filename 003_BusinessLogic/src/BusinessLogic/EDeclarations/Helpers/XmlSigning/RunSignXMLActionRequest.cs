@@ -242,6 +242,11 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning
     /// <summary>
     /// Uruchamia wlasciwe zadanie.
     /// </summary>
+    public IProgressResult Result
+    {
+      get { return ((IProgressRequest)this).Result; }
+    }
+
     public override void Run()
     {
       ((IProgressRequest)this).Result = XadesSignerHelper.RunSignXMLAction(this);

@@ -48,7 +48,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Scheduler
             if (DocumentsList == null)
             {
                 #region Get documents selected and pass them to validation
-                BaseEDeclarationDocumentFolder folder = ModelSection.GetFolderByEDeclarationDocumentFolderID(ValidateAgain ? EnumEDeclarationDocumentFolder.SentErrors : EnumEDeclarationDocumentFolder.WorkingAndErrors);
+                BaseEDeclarationDocumentFolder folder = ModelSection.GetFolderByEDeclarationDocumentFolderID(ValidateAgain ? EnumEDeclarationDocumentFolder.ValidationErrorFolder : EnumEDeclarationDocumentFolder.WorkingFolder);
                 DocumentsList = folder.GetDocumentsList(OnlySelected);
                 #endregion
             }

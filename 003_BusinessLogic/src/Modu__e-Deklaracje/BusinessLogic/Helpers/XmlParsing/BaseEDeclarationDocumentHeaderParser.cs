@@ -138,12 +138,12 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing
 			{
 				XPathNavigator navAuthorizationDataExc = XmlParser.DocumentPathNavigator.SelectSingleNode(
 					String.Format("//*[local-name() = '{0}']", authorizationDataRootAttrExc.ElementName));
-				if (navAuthorizationDataExc != null) outResult = EnumEDeclarationSignatureType.Excellent;
+				if (navAuthorizationDataExc != null) outResult = EnumEDeclarationSignatureType.AuthorizationData;
 			}
 
 			XPathNavigator navAuthorizationDataComm = XmlParser.DocumentPathNavigator.SelectSingleNode(
 				String.Format("//*[local-name() = '{0}']", "Signature"));
-			if(navAuthorizationDataComm != null) outResult = EnumEDeclarationSignatureType.Common;
+			if(navAuthorizationDataComm != null) outResult = EnumEDeclarationSignatureType.QualifiedCertificate;
 
 			return outResult;
 		}
@@ -171,7 +171,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing
 				XPathNavigator taxIdentTypeNav = XmlParser.DocumentPathNavigator.SelectSingleNode(
 					String.Format("//*[local-name()='{0}']{1}", "Podmiot1", "//*[local-name()='NIP']"));
 				authorizationData.TaxIdentType = taxIdentTypeNav != null
-					? TaxIdentificationType.TaxPayer : TaxIdentificationType.Physical;
+					? TaxIdentificationType.NIP : TaxIdentificationType.PESEL;
 
 				XPathNavigator tax_idNav = XmlParser.DocumentPathNavigator.SelectSingleNode(
 					String.Format("//*[local-name()='{0}']{1}", "Podmiot1", "//*[(local-name()='NIP' or local-name()='PESEL')]"));

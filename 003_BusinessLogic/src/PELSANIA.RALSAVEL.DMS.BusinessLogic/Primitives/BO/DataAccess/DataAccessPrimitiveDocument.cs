@@ -131,7 +131,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.DataAccess
 
         public static EnumPrimitiveDocumentKind? GetPrimitiveDocumentKindIDFromDataRow(DataRow dataRow)
         {
-            return MsSqlHelper.GetNullableStructAsNullableEnumValue<int, EnumPrimitiveDocumentKind>(dataRow[BasePrimitiveDocument.FieldNames.ID_RODZAJU_DOKUMENTU_PODSTAWOWEGO]);
+            return MsSqlHelper.GetNullableStructAsNullableEnumValue<int, EnumPrimitiveDocumentKind>(dataRow[FieldNames.ID_RODZAJU_DOKUMENTU_PODSTAWOWEGO]);
         }
 
         public static DataAccessPrimitiveDocument CreateDocumentMarkedAsChild(BasePrimitiveFilter primitiveFilter, long primitiveDocumentID)

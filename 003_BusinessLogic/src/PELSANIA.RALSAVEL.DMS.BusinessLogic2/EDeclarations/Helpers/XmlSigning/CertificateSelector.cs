@@ -2,7 +2,6 @@ using System;
 
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Forms;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.EDeclarations;
 
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning
@@ -53,6 +52,14 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning
             }
 
             return result;
+        }
+
+        public AuthorizationData FillAuthorizationData(AuthorizationData data)
+        {
+            using (AuthorizationDataForm form = new AuthorizationDataForm(data ?? new AuthorizationData()))
+            {
+                return form.ShowDialog() == System.Windows.Forms.DialogResult.OK ? form.Data : null;
+            }
         }
 
         #endregion

@@ -202,7 +202,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.DataAccess
                 try
                 {
                     Encoding encoding = null;
-                    string eDeclarationDocumentXmlContent = Strings.GetEncodedString(binaryData, XadesSigner.UnsignedXmlDefaultEncoding, out encoding);
+                    string eDeclarationDocumentXmlContent = Strings.GetEncodedString(binaryData, XadesSigner.UnsignedXmlDefaultEncoding, ref encoding);
                     
                     if (!String.IsNullOrEmpty(eDeclarationDocumentXmlContent))
                     {

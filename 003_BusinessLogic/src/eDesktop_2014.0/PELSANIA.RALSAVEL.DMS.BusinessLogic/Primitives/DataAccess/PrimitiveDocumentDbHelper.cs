@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Common.DbHelpers;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Helpers;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Dictionaries;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators;
@@ -209,8 +208,8 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess
                                                                 contextObjectKindIDColumnName);
 
                     MsSqlHelper.AddParameter(sqlCmd, "@ID_DOKUMENTU_PODSTAWOWEGO", SqlDbType.BigInt, primitiveDocumentID);
-                    MsSqlHelper.AddParameter(sqlCmd, "@ID_FIRMY", System.Data.SqlDbType.Decimal, 18, 0, firmID);
-                    MsSqlHelper.AddParameter(sqlCmd, "@ID_OBIEKTU_KONTEKSTU", SqlDbType.Decimal, 18, 0, contextObjectID);
+                    MsSqlHelper.AddParameter(sqlCmd, "@ID_FIRMY", System.Data.SqlDbType.Decimal, 18, 0, (decimal?)firmID);
+                    MsSqlHelper.AddParameter(sqlCmd, "@ID_OBIEKTU_KONTEKSTU", SqlDbType.Decimal, 18, 0, (decimal?)contextObjectID);
                     MsSqlHelper.AddParameter(sqlCmd, "@DATA_OBIEKTU_KONTEKSTU", System.Data.SqlDbType.DateTime, contextObjectDate.Date);
                     MsSqlHelper.AddParameter(sqlCmd, "@SYGNATURA_TYPU", System.Data.SqlDbType.VarChar, 32,
                                                                 contextObjectTypeSignature);
@@ -254,7 +253,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess
                     MsSqlHelper.AddParameter(sqlCmd, "@KASKADOWO", System.Data.SqlDbType.Bit, cascade);
                     MsSqlHelper.AddParameter(sqlCmd, "@ID_DOKUMENTU_PODSTAWOWEGO", SqlDbType.BigInt, primitiveDocumentID);
                     MsSqlHelper.AddParameter(sqlCmd, "@ID_FIRMY", System.Data.SqlDbType.Decimal, 18, 0, firmID);
-                    MsSqlHelper.AddParameter(sqlCmd, "@ID_OBIEKTU_KONTEKSTU", SqlDbType.Decimal, 18, 0, contextObjectID);
+                    MsSqlHelper.AddParameter(sqlCmd, "@ID_OBIEKTU_KONTEKSTU", SqlDbType.Decimal, 18, 0, (decimal?)contextObjectID);
                     SqlParameter pRowsCount = MsSqlHelper.AddParameter(sqlCmd, "@LICZBA_WIERSZY", SqlDbType.BigInt, ParameterDirection.Output);
                     AddActionParameters(restrictedContextInstance, sqlCmd);
 

@@ -13,14 +13,11 @@ using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess;
 
 using System.ComponentModel;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Windows;
 using System.Xml;
 using System.Xml.Xsl;
 using System.IO;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.eFaktury;
 using System.Drawing;
 using HtmlAgilityPack;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Dictionaries.XMLSchema;
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common
 {

@@ -4,13 +4,9 @@ using System.Data;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
-using PELSANIA.RALSAVEL.DMS.Common.Configuration;
-using PELSANIA.RALSAVEL.DMS.Common.DataAccess;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
-using PELSANIA.RALSAVEL.DMS.Common.Threading;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess.Filtering

@@ -675,7 +675,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Filtering
                 {
                     OperationName = "Zaznaczony",
                     OperationHandler = ToggleContextDocumentSelected,
-                    ItemType = ContextMenuOperationItemType.CheckedItem,
+                    ItemType = ContextMenuOperationItemType.Check,
                     IsChecked = contextDocument.Selected
                 });
 
@@ -709,7 +709,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Filtering
             {
                 if (result.Any() && contextMenuKindOperationItems.Any())
                 {
-                    contextMenuKindOperationItems.First().ItemType ^= ContextMenuOperationItemType.SeparatorBefore;
+                    contextMenuKindOperationItems.First().ItemType ^= ContextMenuOperationItemType.BeginGroup;
                 }
                 result.AddRange(contextMenuKindOperationItems);
             }

@@ -207,18 +207,18 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing
 
         public virtual EnumEDeclarationSignatureType GetSignatureType()
         {
-            EnumEDeclarationSignatureType signType = EnumEDeclarationSignatureType.Unsigned;
+            EnumEDeclarationSignatureType signType = EnumEDeclarationSignatureType.None;
             XmlRootAttribute rootElement = typeof(AuthorizationData).GetCustomAttributes(typeof(XmlRootAttribute), false).FirstOrDefault() as XmlRootAttribute;
             if (rootElement != null)
             {
                 var current = DocumentPathNavigator.SelectSingleNode(string.Format("//*[local-name() = '{0}']", rootElement.ElementName));
                 if (current != null)
-                    signType = EnumEDeclarationSignatureType.Authorization;
+                    signType = EnumEDeclarationSignatureType.AuthorizationData;
             }
 
             var node = DocumentPathNavigator.SelectSingleNode(string.Format("//*[local-name() = '{0}']", "Signature"));
             if (node != null)
-                signType = EnumEDeclarationSignatureType.Sign;
+                signType = EnumEDeclarationSignatureType.QualifiedCertificate;
 
             return signType;
         }

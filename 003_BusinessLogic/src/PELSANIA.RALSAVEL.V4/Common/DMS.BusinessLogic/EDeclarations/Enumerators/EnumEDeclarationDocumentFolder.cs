@@ -6,6 +6,8 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators
         WorkingFolder = 1010100000,
         ValidationErrorFolder = 1010200000,
         ToSignFolder = 1010300000,
+        EDeclarationPodpisujBrakUpowaznien = 1010301000,
+        OczekujePodpisuAleBrakUprawnien = 1010302000,
         SignedFolder = 1010400000,
         OutboxFolder = 1020000000,
         SentFolder = 1030000000,

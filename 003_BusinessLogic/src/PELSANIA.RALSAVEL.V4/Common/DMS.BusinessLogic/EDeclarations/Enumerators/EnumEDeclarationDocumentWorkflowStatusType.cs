@@ -46,5 +46,12 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators
 
         [EnumDescription("Poprawny")]                               ProcessingCompletedCorrectlyStatus = 200,
         #endregion Statusy i ich domenowe wartości zewnętrzne
+
+        #region Statusy pomocnicze (bez folderu)
+        [EnumDescription("Stan początkowy")]                      InitCustomStateID = 0,
+        [EnumDescription("Tworzenie podpisu")]                    SignatureCreationStatus = 1,
+        [EnumDescription("Odrzucony")]                            RejectedStatus = 2,
+        [EnumDescription("Wysłany poprawnie")]                    SendOkStatus = 3,
+        #endregion Statusy pomocnicze (bez folderu)
     }
 }

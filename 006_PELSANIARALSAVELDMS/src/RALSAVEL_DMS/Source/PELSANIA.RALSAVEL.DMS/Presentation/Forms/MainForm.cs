@@ -17,16 +17,17 @@ using DevExpress.XtraPrinting;
 using PELSANIA.RALSAVEL.DMS.Presentation.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Controls;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling;
+using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.API;
 
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Complex;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Configuration;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Scheduler;
 
+using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Common.DbHelpers;
 
@@ -200,12 +201,12 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
                 {
                     if (ApplicationLauncherVeryAdvancedOption.ForceUseTestGateOnStart)
                     {
-                        EDeclarationsUserSettings.Default.UseTestGate = true;
+                        EDeclarationsUserSettings.DefaultInstance.UseTestGate = true;
                     }
 
                     this.Text = ViewsFactory.Instance.GetWindowCaption();
 
-                    barButtonItemTest.Visibility = ApplicationLauncherVeryAdvancedOption.ShowTestButtons ? BarItemVisibility.Always : BarItemVisibility.Never;
+                    barButtonItemTest.Visibility = ApplicationLauncherVeryAdvancedOption.ShowTestEDeclarationsButton ? BarItemVisibility.Always : BarItemVisibility.Never;
 
                     #region barButtonItemAbout
 
@@ -217,7 +218,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
                     #region barStaticItemRightServerMessage
 
                     UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemRightServerMessage, StatusMessageType.Information, 21, null);
-                    Binding captionUseTestGateBinding = new Binding("Caption", EDeclarationsUserSettings.Default, "UseTestGate");
+                    Binding captionUseTestGateBinding = new Binding("Caption", EDeclarationsUserSettings.DefaultInstance, "UseTestGate");
                     captionUseTestGateBinding.Format += new ConvertEventHandler(captionUseTestGateBinding_Format);
                     barStaticItemRightServerMessage.DataBindings.Add(captionUseTestGateBinding);
                     barStaticItemRightServerMessage.Visibility = BarItemVisibility.Always;
@@ -226,7 +227,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
 
                     #region milisecondsSchedulerTasksTimerIntervalMinutesBinding
 
-                    Binding milisecondsSchedulerTasksTimerIntervalMinutesBinding = new Binding("SchedulerTasksTimerIntervalMiliseconds", EDeclarationsUserSettings.Default, "SchedulerTasksTimerIntervalMinutes");
+                    Binding milisecondsSchedulerTasksTimerIntervalMinutesBinding = new Binding("SchedulerTasksTimerIntervalMiliseconds", EDeclarationsUserSettings.DefaultInstance, "SchedulerTasksTimerIntervalMinutes");
                     milisecondsSchedulerTasksTimerIntervalMinutesBinding.Format += new ConvertEventHandler(milisecondsSchedulerTasksTimerIntervalMinutesBinding_Format);
                     DataBindings.Add(milisecondsSchedulerTasksTimerIntervalMinutesBinding);
 
@@ -250,7 +251,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
                     schedulerTasksTimer = new System.Windows.Forms.Timer(components);
                     schedulerTasksTimer.Tick += new System.EventHandler(schedulerTasksTimer_Tick);
 
-                    Binding schedulerTasksTimerEnabledBinding = new Binding("SchedulerTasksTimerEnabled", EDeclarationsUserSettings.Default, "SchedulerTasksTimerEnabled");
+                    Binding schedulerTasksTimerEnabledBinding = new Binding("SchedulerTasksTimerEnabled", EDeclarationsUserSettings.DefaultInstance, "SchedulerTasksTimerEnabled");
                     DataBindings.Add(schedulerTasksTimerEnabledBinding);
 
                     WindowState = FormWindowState.Maximized;
@@ -259,6 +260,15 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
                 ribbon.Enabled = true;
                 ribbonStatusBar.Enabled = true;
             }
+        }
+
+        #endregion
+
+        #region SetStatusMessage
+
+        public void SetStatusMessage(StatusMessageType statusMessageType, string messageFormat, params object[] args)
+        {
+            UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemLeftRepositoryAccessMessage, statusMessageType, -1, messageFormat, args);
         }
 
         #endregion
@@ -392,7 +402,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
 
                 if (nextEventMiliseconds == 0)
                 {
-                    List<ITaskHandler> schedulerTasks = BaseSchedulerTaskHandler.GetTasksFifo(FoldersHolder);
+                    List<ITaskHandler> schedulerTasks = EDeclarationsSchedulerTaskHandlersFactory.GetTasksFifo(FoldersHolder);
                     if (schedulerTasks != null && schedulerTasks.Any())
                     {
                         schedulerTasks.First().StartTask(null, schedulerTasks);

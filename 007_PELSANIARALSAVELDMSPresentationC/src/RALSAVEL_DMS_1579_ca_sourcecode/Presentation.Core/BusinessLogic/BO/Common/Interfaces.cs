@@ -6,6 +6,9 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common {
         RestrictedContext RestrictedContextInstanceClone { get; }
     }
 
+    public interface IEDeclarationDocumentFoldersHolder : IModelSection {
+    }
+
     public interface IMainState {
         #region Public Properties
 
@@ -44,6 +47,9 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common {
 
         public interface IPermissionsDependenciesHolder {
         PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO.RestrictedContext RestrictedContextInstanceClone { get; }
+    }
+
+    public interface IPrimitiveFilter : IModelSection {
     }
 
 }

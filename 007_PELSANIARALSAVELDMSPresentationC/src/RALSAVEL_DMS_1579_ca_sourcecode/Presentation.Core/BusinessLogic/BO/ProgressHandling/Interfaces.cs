@@ -44,6 +44,13 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandl
         #endregion Public Methods
     }
 
+    public interface ICombinedProgressView : IProgressView, IProgressViewParent {
+    }
+
+    public interface ICombinedProgressViewFactoryEx : ICombinedProgressViewFactory, ISynchronizeInvoke, ICanFocusRow, IFilteredDataFactory,
+        Filtering.IHasLayoutPagerControl, Filtering.IHasLayoutPagerStateManager {
+    }
+
     public interface IContainerGroupRelatedDataControl : ICanActivateControls {
         #region Public Properties
 

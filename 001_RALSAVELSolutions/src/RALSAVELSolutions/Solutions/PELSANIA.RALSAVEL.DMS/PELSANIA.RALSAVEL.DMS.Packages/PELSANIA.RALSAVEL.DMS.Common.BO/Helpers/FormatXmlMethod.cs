@@ -10,6 +10,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
     {
         None = 0,
         WithXmlWriterSettings = 1,
-        RemoveInvisibleCharacters = 2
+        RemoveInvisibleCharacters = 2,
+        RemoveEODsAndNewLines = 4
     }
 }

@@ -96,7 +96,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess.Filter
 			string directoryPath = FoldersHolder.ParentMainState.ViewsFactoryInstance.FileDialogHelperInstance.GetDirectoryPath("Wybierz folder źródłowy ze strukturą folderów plików e-Deklaracji do zaimportowania", FoldersHolder.ParentMainState.RestrictedContextInstanceClone.FullRootWorkingFolderDirectoryPath);
 			if (!string.IsNullOrEmpty(directoryPath))
 			{
-                FileAccessEDeclarationDocumentFoldersHolder fileAccessEDeclarationDocumentFoldersHolder = BaseEDeclarationDocumentFoldersHolder.GetNewInstance(MainState.GetNewInstance(FoldersHolder.ParentMainState.RestrictedContextInstanceClone.GetFileAccessClone(EnumWindowStartupMode.SchedulerSingleShot, EnumMainViewMode.EDeclarationDocumentsImportModalDialog, directoryPath), FoldersHolder.ParentMainState.ViewsFactoryInstance)) as FileAccessEDeclarationDocumentFoldersHolder;
+                FileAccessEDeclarationDocumentFoldersHolder fileAccessEDeclarationDocumentFoldersHolder = BaseEDeclarationDocumentFoldersHolder.GetNewInstance(MainState.GetNewInstance(FoldersHolder.ParentMainState.RestrictedContextInstanceClone.GetFileAccessClone(EnumWindowStartupMode.SchedulerSingleShot, EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview, directoryPath), FoldersHolder.ParentMainState.ViewsFactoryInstance)) as FileAccessEDeclarationDocumentFoldersHolder;
 			    using (Form fileAccessEDeclarationDocumentsFoldersForm = fileAccessEDeclarationDocumentFoldersHolder.ParentMainState.ViewsFactoryInstance.CreateMainForm(fileAccessEDeclarationDocumentFoldersHolder.ParentMainState))
 			    {
 			        while (fileAccessEDeclarationDocumentsFoldersForm.ShowDialog() == DialogResult.OK)

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Linq;
 
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.GenericControlNamesAndPrefixes.Helpers;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.PermissionsDependencies.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Dictionaries;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
@@ -14,7 +13,6 @@ using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Filtering;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.Constants;
 
 using Csla;
 
@@ -192,7 +190,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
 			bool isFilterByFirmID = false;
 
 
-			List<BaseEDeclarationDocumentFolder> rootFoldersList = parentModelSection.GetRootFoldersList(mustLoadIfNeeded: false).GetTotalFoldersList();
+			List<BaseEDeclarationDocumentFolder> rootFoldersList = parentModelSection.GetRootFoldersList(getFoldersDocuments: false).GetTotalFoldersList();
 
 			var eDeclDocumentsFolderItems =
 				rootFoldersList.Select(folder => new GenericComboBoxEditItem<int?>(

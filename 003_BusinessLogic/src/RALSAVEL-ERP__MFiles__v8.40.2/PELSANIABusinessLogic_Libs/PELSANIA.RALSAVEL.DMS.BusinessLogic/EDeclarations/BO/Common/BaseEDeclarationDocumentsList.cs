@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common.DataAccess;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.BO.ProvidingMainState;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess.Filtering;

@@ -5,10 +5,8 @@ using System.Data;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess.Filtering;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.ProvidingMainState;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.DataAccess;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.FileContents.BO;
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess
 {

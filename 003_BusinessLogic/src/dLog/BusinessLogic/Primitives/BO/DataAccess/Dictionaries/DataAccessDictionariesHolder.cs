@@ -6,17 +6,13 @@ using System.Data;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
 using PELSANIA.RALSAVEL.DMS.Common.DbHelpers;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
-using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.Resources;
 
 using Csla;
 
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common.BusinessObjects;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common.Dictionaries;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Dictionaries;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Resources;
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.DataAccess.Dictionaries
 {

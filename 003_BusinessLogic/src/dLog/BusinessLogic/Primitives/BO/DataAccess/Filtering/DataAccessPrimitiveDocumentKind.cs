@@ -7,7 +7,6 @@ using PELSANIA.RALSAVEL.DMS.Common.DbHelpers;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.DataAccess.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.BusinessObjects;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common;
 

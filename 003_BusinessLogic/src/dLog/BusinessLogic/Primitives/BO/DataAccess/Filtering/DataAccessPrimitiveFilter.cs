@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.BusinessObjects;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators;
 

@@ -115,7 +115,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning
         public bool SignFile(string sourceFilePath, string destinationFilePath, bool useStaticCertificate)
         {
             bool result = false;
-            var certificate = Holder.AuthorizationData;
+            var certificate = Holder.AuthorizationData ?? (AuthorizationData)Holder.EnsureCertificate(useStaticCertificate);
 
             if (certificate != null)
             {
@@ -213,7 +213,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning
             try
             {
                 sourceText = FileHelper.GetFileContentEncodedString(sourceFilePath, false, SignedXmlDefaultEncoding, true,
-                                                                    null, true, out sourceFileEncoding);
+                                                                    null, true, ref sourceFileEncoding);
             }
             catch (System.Exception ex)
             {
@@ -298,7 +298,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning
             Encoding windows1250 = null;
             string fileContentEncodedString = FileHelper.GetFileContentEncodedString(sourceFilePath, false,
                                                                                      UnsignedXmlDefaultEncoding, true,
-                                                                                     null, true, out windows1250);
+                                                                                     null, true, ref windows1250);
 
             result = LoadDocumentFromSourceText(fileContentEncodedString, windows1250);
             return result;

@@ -466,7 +466,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess
             if (signer != null && destinationEDeclarationDocumentWorkflowStatusType != null)
             {
                 Encoding documentEncoding = null;
-                var xmlText = GetFileContentEncodedString(false, out documentEncoding);
+                var xmlText = GetFileContentEncodedString(false, ref documentEncoding);
                 string resultXmlText = null;
                 if (isSignAction)
                 {

@@ -16,9 +16,16 @@ using System_StringComparer = System.StringComparer;
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
 {
     [Serializable]
-    public abstract class BaseEDeclarationDocumentFoldersHolder : BaseModelSection, IEDeclarationDocumentFoldersHolder
+    public abstract class BaseEDeclarationDocumentFoldersHolder : BaseModelSection, IEDeclarationDocumentFoldersHolder, Presentation.Core.Helpers.IBaseEDeclarationDocumentFoldersHolder
     {
         public abstract BaseEDeclarationDocumentFoldersList GetRootFoldersList(Boolean getFoldersDocuments);
+
+        public Presentation.Core.Helpers.MainFormMode FormMode { get; set; }
+
+        public RestrictedContext RestrictedContextInstanceClone
+        {
+            get { return ParentMainState.RestrictedContextInstanceClone; }
+        }
 
 
         [NonSerialized]
@@ -292,6 +299,18 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
         {
 
             return GetNewInstance(MainState.GetNewInstance(restrictedContextInstance.GetFileAccessClone(EnumWindowStartupMode.Normal, EnumMainViewMode.None, rootWorkingFolderDirectoryPath), viewsFactoryInstance));
+        }
+
+
+        public static BaseEDeclarationDocumentFoldersHolder GetNewInstance(RestrictedContext restrictedContextInstance, IViewsFactory viewsFactoryInstance)
+        {
+            return GetNewInstance(MainState.GetNewInstance(restrictedContextInstance, viewsFactoryInstance));
+        }
+
+
+        public static BaseEDeclarationDocumentFoldersHolder GetNewInstance(RestrictedContext restrictedContextInstance, IViewsFactory viewsFactoryInstance, Boolean getRootFoldersList)
+        {
+            return GetNewInstance(MainState.GetNewInstance(restrictedContextInstance, viewsFactoryInstance), getRootFoldersList);
         }
 
 

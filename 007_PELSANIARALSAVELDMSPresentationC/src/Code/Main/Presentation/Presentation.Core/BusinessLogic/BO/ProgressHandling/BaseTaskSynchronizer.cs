@@ -1,12 +1,5 @@
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
-using PELSANIA.RALSAVEL.DMS.Common.ProgressHandling;
-using PELSANIA.RALSAVEL.DMS.Presentation.Common.Commands;
-using PELSANIA.RALSAVEL.DMS.Presentation.Common.Parameters;
-using PELSANIA.RALSAVEL.DMS.Presentation.Common.ProgressHandling;
-using PELSANIA.RALSAVEL.DMS.Presentation.Common.Views;
-using PELSANIA.RALSAVEL.DMS.Presentation.Common.Views.Hints;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
-using PELSANIA.RALSAVEL.DMS.Presentation.Core.ProgressHandling;
 using System;
 
 namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling

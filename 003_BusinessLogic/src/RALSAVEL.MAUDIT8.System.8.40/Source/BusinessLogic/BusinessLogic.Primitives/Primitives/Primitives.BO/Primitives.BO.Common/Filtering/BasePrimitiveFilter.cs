@@ -8,11 +8,9 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandling;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Filtering;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.CrossCutting.BO.Caching;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.DataAccess.Filtering;
-using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.History;
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Filtering
 {

@@ -1,0 +1,6 @@
+namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers
+{
+    public interface IBaseEDeclarationDocumentFoldersHolder
+    {
+    }
+}
