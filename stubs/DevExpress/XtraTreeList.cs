@@ -154,6 +154,16 @@ namespace DevExpress.XtraTreeList
 
         public TreeListNode FocusedNode { get { return SelectedNode as TreeListNode; } set { SelectedNode = value; } }
 
+        public new void ExpandAll()
+        {
+            BeginUpdate();
+            foreach (TreeNode node in base.Nodes)
+            {
+                node.ExpandAll();
+            }
+            EndUpdate();
+        }
+
         public void SetFocusedNode(TreeListNode node)
         {
             FocusedNode = node;
