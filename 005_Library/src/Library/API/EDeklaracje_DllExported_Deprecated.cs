@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.API;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.Common;
-using PELSANIA.RALSAVEL.DMS.Presentation.BusinessLogic.BO.Common;
+using PELSANIA.RALSAVEL.DMS.Presentation.Helpers;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers;
@@ -22,7 +22,7 @@ namespace PELSANIA.RALSAVEL.DMS.Library.API
     {
         static EDeklaracje_DllExported_Deprecated()
         {
-            Helpers.AssemblyResolver.Init();
+            Common.Helpers.AssemblyResolver.Init();
         }
 
         public static void WybierzCertifycat()

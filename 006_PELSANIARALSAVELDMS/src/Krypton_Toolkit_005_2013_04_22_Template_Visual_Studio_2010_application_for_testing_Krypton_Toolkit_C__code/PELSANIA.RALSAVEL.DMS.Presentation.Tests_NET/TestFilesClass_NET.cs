@@ -378,6 +378,22 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
         }
 
+        public static long SaveFileToDbEx(RestrictedContext restrictedContextInstance, bool useWindowsForms, ref EnumPrimitiveDocumentKind primitiveDocumentKindID, bool askForKind)
+
+        {
+
+            if (askForKind && PELSANIA.RALSAVEL.DMS.Presentation.Helpers.LogEx.Instance.ShowMessage("Czy zapisać plik jako e-Deklarację?", "SaveFileToDbEx", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+
+            {
+
+                primitiveDocumentKindID = EnumPrimitiveDocumentKind.EDeclaration;
+
+            }
+
+            return SaveFileToDb(restrictedContextInstance, useWindowsForms, primitiveDocumentKindID, null, null);
+
+        }
+
         #endregion
 
 

@@ -14,8 +14,6 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
             this.Size = new Size(450, 250);
             this.Controls.Add(new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Image = Properties.Resources.ralsavel_splash_e_Deklaracje_outline_grey });
             this.Controls.Add(new Label { Dock = DockStyle.Bottom, Height = 30, TextAlign = ContentAlignment.MiddleCenter, Text = message });
-            // Uchwyt okna powstaje w wątku ekranu powitalnego, by InvokeRequired wskazywał ten wątek także przed ShowDialog().
-            this.CreateHandle();
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
 {
-    internal static class AssemblyResolver
+    public static class AssemblyResolver
     {
         [Flags]
         private enum TestOutputType

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
-using PELSANIA.RALSAVEL.DMS.Presentation.API.Tests;
+using PELSANIA.RALSAVEL.DMS.Presentation.Tests;
 using PELSANIA.RALSAVEL.DMS.Presentation.Helpers;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.DataAccess;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.Enumerators;
@@ -19,7 +19,7 @@ namespace PELSANIA.RALSAVEL.DMS.Library.API.Tests
         static TestFilesClass_DllExported()
         {
             UseWindowsForms = AdvancedOption.UseWindowsFormsFileDialogs;
-            Helpers.AssemblyResolver.Init();
+            Common.Helpers.AssemblyResolver.Init();
         }
 
 
@@ -122,7 +122,7 @@ namespace PELSANIA.RALSAVEL.DMS.Library.API.Tests
             try
             {
                 string fileName = null;
-                byte[] binaryData = PrimitiveDocumentDbHelper.GetPrimitiveDocumentBinaryData(restrictedContext: RestrictedContext.InstanceForThread, primitiveDocumentID: primitiveDocumentID, fileName: ref fileName);
+                byte[] binaryData = PrimitiveDocumentDbHelper.GetPrimitiveDocumentBinaryData(restrictedContextInstance: RestrictedContext.InstanceForThread, primitiveDocumentID: primitiveDocumentID, fileName: out fileName);
 
                 LogEx.Instance.LogDebug("DEBUGGING.*_DllExported - TestFilesClass_DllExported - GetPrimitiveDocumentBinaryDataByDoCallbackToPassByteArrayAndText - primitiveDocumentID: {0}; binaryData.Length(or null): {1}", primitiveDocumentID, (binaryData == null) ? "null" : binaryData.Length.ToString());
                 TestFilesClass_DllExported_Helpers.DoCallbackToPassByteArrayAndText(callbackToPassByteArrayAndText, binaryData, fileName);
@@ -138,7 +138,7 @@ namespace PELSANIA.RALSAVEL.DMS.Library.API.Tests
             [MarshalAs(UnmanagedType.I8)]long primitiveDocumentID)
         {
             string fileName = null;
-            byte[] binaryData = PrimitiveDocumentDbHelper.GetPrimitiveDocumentBinaryData(restrictedContext: RestrictedContext.InstanceForThread, primitiveDocumentID: primitiveDocumentID, fileName: ref fileName);
+            byte[] binaryData = PrimitiveDocumentDbHelper.GetPrimitiveDocumentBinaryData(restrictedContextInstance: RestrictedContext.InstanceForThread, primitiveDocumentID: primitiveDocumentID, fileName: out fileName);
 
             LogEx.Instance.LogDebug("DEBUGGING.*_DllExported - TestFilesClass_DllExported - GetPrimitiveDocumentBinaryDataByDoCallbackToPassByteArray - primitiveDocumentID: {0}; binaryData.Length(or null): {1}", primitiveDocumentID, (binaryData == null) ? "null" : binaryData.Length.ToString());
             TestFilesClass_DllExported_Helpers.DoCallbackToPassByteArray(callbackToPassByteArray, binaryData);
@@ -149,7 +149,7 @@ namespace PELSANIA.RALSAVEL.DMS.Library.API.Tests
         {
             try
             {
-                EnumPrimitiveDocumentKind primitiveDocumentKind = BusinessLogic.Primitives.Enumerators.EnumPrimitiveDocumentKind.Other;
+                EnumPrimitiveDocumentKind primitiveDocumentKind = BusinessLogic.Primitives.Enumerators.EnumPrimitiveDocumentKind.Others;
                 return TestFilesClass_NET.SaveFileToDbEx(RestrictedContext.InstanceForThread, UseWindowsForms, ref primitiveDocumentKind, askForKind: false);
             }
             catch (Exception exception)
