@@ -14,7 +14,8 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
             this.Controls.Add(richTextBoxMessage);
             if (highlightXml)
             {
-                richTextBoxMessage.HighlightXmlInRichTextBox();
+                richTextBoxMessage.Text = message.Replace("\t", "    ");
+                richTextBoxMessage.HandleCreated += (sender, e) => richTextBoxMessage.HighlightXmlInRichTextBox();
             }
             if (showCloseButton)
             {

@@ -48,10 +48,10 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Scheduler
                     }
                     lockRequestTrueLock.ProcessLock = true;
                     var resultLock = workItem.SetDocumentProcessLock(lockRequestTrueLock);
-                    if (resultLock && outboxStatus.EDeclarationDocumentWorkflowStatusTypeID == workItem.EDeclarationDocumentWorkflowStatusTypeID)
+                    if (resultLock && outboxStatus.EDeclarationDocumentWorkflowStatusTypeID != workItem.EDeclarationDocumentWorkflowStatusTypeID)
                     {
                         var useTestGate = workItem.UseTestGate;
-                        if (signedStatus.EDeclarationDocumentWorkflowStatusTypeID == workItem.EDeclarationDocumentWorkflowStatusTypeID)
+                        if (signedStatus.EDeclarationDocumentWorkflowStatusTypeID != workItem.EDeclarationDocumentWorkflowStatusTypeID)
                         {
                             var parametersLockTrueOutboxSetWs = new SetDocumentWorkflowStatusRequest()
                                 {

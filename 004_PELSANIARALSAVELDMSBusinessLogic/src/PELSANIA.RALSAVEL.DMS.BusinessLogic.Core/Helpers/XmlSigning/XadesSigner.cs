@@ -288,7 +288,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning
                 signature.ParentNode.RemoveChild(signature);
             }
 
-            return signatures.Count > 0 ? document : null;
+            return document;
         }
 
         #endregion

@@ -281,6 +281,12 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
             {
                 frm.ShowDialog();
             }
+
+            // Mono's bindings do not follow INotifyPropertyChanged: the status bar and the timer re-read the saved settings.
+            foreach (Binding binding in DataBindings.Cast<Binding>().Concat(barStaticItemRightServerMessage.DataBindings.Cast<Binding>()))
+            {
+                binding.ReadValue();
+            }
         }
 
         #endregion
@@ -290,8 +296,16 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
         private void ShowHelp()
         {
             HelpProvider helpProvider = new HelpProvider();
-            helpProvider.HelpNamespace = @"data\help\help_ePit.chm";
-            Help.ShowHelp(this, helpProvider.HelpNamespace);
+            helpProvider.HelpNamespace = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "help", "help_ePit.chm");
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                // Mono's Help.ShowHelp does nothing: the desktop's viewer opens the file.
+                System.Diagnostics.Process.Start(helpProvider.HelpNamespace);
+            }
+            else
+            {
+                Help.ShowHelp(this, helpProvider.HelpNamespace);
+            }
         }
 
         #endregion
