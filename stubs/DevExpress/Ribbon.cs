@@ -117,7 +117,7 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class RibbonPage : Component
     {
-        private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
+        private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
 
         public RibbonPage()
         {

@@ -169,6 +169,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public class ColumnView : BaseView
     {
         private IBindingList boundList;
+        private PropertyDescriptorCollection boundProperties = PropertyDescriptorCollection.Empty;
 
         public ColumnView()
         {
@@ -241,8 +242,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private void BoundList_ListChanged(object sender, ListChangedEventArgs e)
         {
             PropertyDescriptorCollection properties = ListBindingHelper.GetListItemProperties(GridControl.DataSource);
-            if (e.ListChangedType == ListChangedType.Reset
-                && GridControl.Columns.Cast<DataGridViewColumn>().Any(c => IsCheckColumn((GridColumn)c.Tag, properties) != c is DataGridViewCheckBoxColumn))
+            if (!properties.Cast<PropertyDescriptor>().Select(p => p.Name).SequenceEqual(boundProperties.Cast<PropertyDescriptor>().Select(p => p.Name)))
             {
                 RefreshColumns();
             }
@@ -276,7 +276,7 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 return;
             }
-            PropertyDescriptorCollection properties = ListBindingHelper.GetListItemProperties(GridControl.DataSource);
+            PropertyDescriptorCollection properties = boundProperties = ListBindingHelper.GetListItemProperties(GridControl.DataSource);
             GridControl.Columns.Clear();
             foreach (GridColumn column in Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
             {

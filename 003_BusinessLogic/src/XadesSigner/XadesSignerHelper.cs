@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Enumerators;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Configuration;
@@ -102,7 +103,12 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning
                   signResult = request.IsRemoveSignAction ? signer.RemoveSignFromXmlFile(fullFileName, destinationFullFileName, request.IsSignAction) : signer.SignFile(fullFileName, destinationFullFileName);
               }
               else
+              {
+                Encoding encoding = null;
+                if (request.Holder == null)
+                  signer = GetRemovingSigner(EDeclarationDocumentHeaderParserFactory.GetEDeclarationDocumentHeaderParser(FileHelper.GetFileContentEncodedString(fullFileName, false, XadesSigner.SignedXmlDefaultEncoding, true, null, true, ref encoding)).GetSignatureType());
                 signResult = request.IsRemoveSignAction ? signer.RemoveSignFromXmlFile(fullFileName, destinationFullFileName, request.IsSignAction) : signer.SignFile(fullFileName, destinationFullFileName);
+              }
             }
             catch (Exception error1)
             {
@@ -183,6 +189,8 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning
               // Uwaga: Przypisanie danych uwierzytelniających musi być zrobione zanim rozpocznie się podpisywanie dokumentu
               if (request.Holder is AuthorizationDataHolder)
                 ((AuthorizationDataSigner)signer).Holder.AuthorizationData = eDeclarationDocument.GetAuthorizationData();
+              else if (request.Holder == null)
+                signer = GetRemovingSigner(eDeclarationDocument.GetSignatureType());
               
               signResult = request.IsRemoveSignAction? eDeclarationDocument.RemoveSignFromDocument(signer, request.DestinationEDeclarationDocumentWorkflowStatusType, request.IsSignAction) : eDeclarationDocument.SignDocument(signer, request.DestinationEDeclarationDocumentWorkflowStatusType, useTestGate);
             }
@@ -215,6 +223,12 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlSigning
       }
 
       return result;
+    }
+
+    // usuwanie bez podpisywania: podpis certyfikatem albo danymi autoryzującymi, zależnie od dokumentu
+    private static IXmlSigner GetRemovingSigner(EnumEDeclarationSignatureType signatureType)
+    {
+      return signatureType == EnumEDeclarationSignatureType.QualifiedCertificate ? (IXmlSigner)new XadesSigner(null) : new AuthorizationDataSigner(null);
     }
   }
 }

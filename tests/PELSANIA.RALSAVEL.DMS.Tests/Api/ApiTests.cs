@@ -121,7 +121,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.Api
         }
 
         [Fact]
-        public void SignerHelperSignsTheFilesOfAFolderAndRemovesTheirAuthorizationData()
+        public void SignerHelperSignsTheFilesOfAFolderAndRemovesTheirSignatures()
         {
             using (var folder = new TestFolder())
             using (var answer = new CertificateWindowAnswer())
@@ -139,11 +139,10 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.Api
                 AssertSignedByTheTestCertificate(folder.File("PIT-11.xml.sig"));
                 AssertSignedByTheTestCertificate(folder.File("VAT-7.xml.sig"));
 
-                Assert.Equal("PIT-11.xml.ad=1?VAT-7.xml.ad=1", SignerHelper.RemoveSignFromEDeclarationFiles(factory, "PIT-11.xml.ad?VAT-7.xml.ad", "xml", folder.Path, null));
-                foreach (var name in new[] { "PIT-11.xml", "VAT-7.xml" })
-                {
-                    Assert.Equal(Text(folder.File(name)), Text(folder.File(name + ".ad.xml")));
-                }
+                // the certificate signature of one file and the authorization data of the other
+                Assert.Equal("PIT-11.xml.sig=1?VAT-7.xml.ad=1", SignerHelper.RemoveSignFromEDeclarationFiles(factory, "PIT-11.xml.sig?VAT-7.xml.ad", "xml", folder.Path, null));
+                Assert.Equal(Text(folder.File("PIT-11.xml")), Text(folder.File("PIT-11.xml.sig.xml")));
+                Assert.Equal(Text(folder.File("VAT-7.xml")), Text(folder.File("VAT-7.xml.ad.xml")));
             }
         }
 

@@ -15,7 +15,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
             if (highlightXml)
             {
                 richTextBoxMessage.Text = message.Replace("\t", "    ");
-                richTextBoxMessage.HandleCreated += (sender, e) => richTextBoxMessage.HighlightXmlInRichTextBox();
+                this.Load += (sender, e) => richTextBoxMessage.HighlightXmlInRichTextBox();
             }
             if (showCloseButton)
             {

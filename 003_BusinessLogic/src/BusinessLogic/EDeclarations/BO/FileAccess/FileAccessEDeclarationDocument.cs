@@ -254,7 +254,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess
 
                                         if (string.IsNullOrEmpty(destinationFileName)) //other options, and fallback to file without id.
                                         {
-                                            destinationFileName = request.SignStatus == null ? FileName : (request.IsRemoveSignAction && !request.IsSignAction ?
+                                            destinationFileName = request.SignStatus == null || (request.IsRemoveSignAction && request.IsSignAction) ? FileName : (request.IsRemoveSignAction && !request.IsSignAction ?
                                                 Strings.Replace(FileName, DefaultSignedDestinationFileExtension, "", StringComparison.InvariantCultureIgnoreCase) :
                                                 (FileName + DefaultSignedDestinationFileExtension)
                                             );
