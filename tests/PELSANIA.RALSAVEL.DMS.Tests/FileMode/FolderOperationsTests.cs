@@ -34,10 +34,12 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
                 var toSign = window.Ui(() => window.Holder.GetFolderByEDeclarationDocumentFolderID(EnumEDeclarationDocumentFolder.ToSignFolder));
                 Put(working, "a1.xml");
                 Put(toSign, "a2.xml");
+                window.WaitIdle();
 
                 window.Click("Odśwież folder");
                 window.WaitFor(() => working.GetDocumentsList(false).Count == 1);
                 Assert.Equal(0, Count(window, toSign));
+                window.WaitIdle();
 
                 window.Click("Odśwież wszystko");
                 window.WaitFor(() => toSign.GetDocumentsList(false).Count == 1);
