@@ -139,6 +139,8 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
         {
             if (Form != null && thread.IsAlive)
             {
+                // A dialog answered last may still be closing: closing the window under it is lost.
+                WaitFor(() => !Application.OpenForms.Cast<Form>().Any(f => f != Form && f.Visible && f.Modal));
                 Form.BeginInvoke((MethodInvoker)Form.Close);
             }
             Assert.True(thread.Join(Timeout), "the main window did not close; open: " + OpenForms());
