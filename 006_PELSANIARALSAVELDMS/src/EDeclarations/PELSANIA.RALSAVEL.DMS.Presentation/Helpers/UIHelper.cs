@@ -227,7 +227,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
                     return Color.OrangeRed;
 
                 case StatusMessageType.Processing:
-                case StatusMessageType.Information:
+                case StatusMessageType.Info:
                 case StatusMessageType.Question:
                     return Color.Black;
 
@@ -248,7 +248,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
                     return MessageBoxIcon.Warning;
 
                 case StatusMessageType.Processing:
-                case StatusMessageType.Information:
+                case StatusMessageType.Info:
                     return MessageBoxIcon.Information;
 
                 case StatusMessageType.Success:
@@ -326,7 +326,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
         }
 
         public static void ClearBarItemMessageByInvoke(this ISynchronizeInvoke invokeControl, BarItem barItemMessage) {
-            invokeControl.SetBarItemMessageByInvoke(barItemMessage, StatusMessageType.Information, -1, null);
+            invokeControl.SetBarItemMessageByInvoke(barItemMessage, StatusMessageType.Info, -1, null);
         }
 
         public static void SetBarItemMessageByInvoke(this ISynchronizeInvoke invokeControl, BarItem barItemMessage, StatusMessageType statusMessageType, Int32 imageIndex, String messageFormat, params Object[] args) {

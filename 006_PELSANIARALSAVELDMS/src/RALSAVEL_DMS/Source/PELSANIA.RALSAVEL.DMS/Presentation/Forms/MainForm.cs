@@ -217,7 +217,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
 
                     #region barStaticItemRightServerMessage
 
-                    UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemRightServerMessage, StatusMessageType.Information, 21, null);
+                    UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemRightServerMessage, StatusMessageType.Info, 21, null);
                     Binding captionUseTestGateBinding = new Binding("Caption", EDeclarationsUserSettings.DefaultInstance, "UseTestGate");
                     captionUseTestGateBinding.Format += new ConvertEventHandler(captionUseTestGateBinding_Format);
                     barStaticItemRightServerMessage.DataBindings.Add(captionUseTestGateBinding);
@@ -371,7 +371,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
 
                     if (value && !schedulerTasksTimer.Enabled)
                     {
-                        UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemRightTimerCountDownMessage, StatusMessageType.Information, 6, "{0}", Strings.ToInvariantCultureTimeSecondsStringFromMiliseconds(this.schedulerTasksTimerIntervalMilisecondsToNextRealTick));
+                        UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemRightTimerCountDownMessage, StatusMessageType.Info, 6, "{0}", Strings.ToInvariantCultureTimeSecondsStringFromMiliseconds(this.schedulerTasksTimerIntervalMilisecondsToNextRealTick));
                     }
                     else if (!value)
                     {
@@ -412,7 +412,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
                     }
                 }
 
-                UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemRightTimerCountDownMessage, StatusMessageType.Information, 6, "{0}", Strings.ToInvariantCultureTimeSecondsStringFromMiliseconds(nextEventMiliseconds));
+                UIHelper.SetBarItemMessageByInvoke(ribbon, barStaticItemRightTimerCountDownMessage, StatusMessageType.Info, 6, "{0}", Strings.ToInvariantCultureTimeSecondsStringFromMiliseconds(nextEventMiliseconds));
 
                 if (nextEventMiliseconds == 0)
                 {

@@ -17,12 +17,6 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
         InfoDone,
         [EnumDescription("Sukces")]
         Success,
-        [EnumDescription("Informacja")]
-        Information,
-        [EnumDescription("Komunikat")]
-        Message,
-        [EnumDescription("OK")]
-        Ok,
         [EnumDescription("Przetwarzanie")]
         Processing,
         [EnumDescription("Pytanie")]
