@@ -123,7 +123,10 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Reports
         private static float DrawText(Graphics graphics, string text, Font font, float x, float y, float width)
         {
             SizeF size = graphics.MeasureString(text, font, (int)width);
-            graphics.DrawString(text, font, Brushes.Black, new RectangleF(x, y, width, size.Height));
+            using (StringFormat format = new StringFormat(StringFormatFlags.NoClip))
+            {
+                graphics.DrawString(text, font, Brushes.Black, new RectangleF(x, y, width, size.Height), format);
+            }
             return size.Height;
         }
     }

@@ -299,8 +299,8 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
             helpProvider.HelpNamespace = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "help", "help_ePit.chm");
             if (Type.GetType("Mono.Runtime") != null)
             {
-                // Mono's Help.ShowHelp does nothing: the desktop's viewer opens the file.
-                System.Diagnostics.Process.Start(helpProvider.HelpNamespace);
+                // Mono's Help.ShowHelp does nothing and Process.Start runs the file itself: the desktop's opener shows it.
+                System.Diagnostics.Process.Start("xdg-open", "\"" + helpProvider.HelpNamespace + "\"");
             }
             else
             {
