@@ -3,6 +3,7 @@ using System.Data.SqlClient;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using PELSANIA.RALSAVEL.DMS.BusinessLogic.Common;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.DataAccess.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.PermissionsDependencies.BO.DataAccess;
@@ -78,7 +79,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.DataAccess
         {
             var context = LaunchContext("/cs", "erp-sql", "/cd", "ERP_FIRMA", "/cu", "wf", "/cp", "tajne");
 
-            var holder = BaseEDeclarationDocumentFoldersHolder.GetNewInstance(context, NullViewsFactory.Create());
+            var holder = BaseEDeclarationDocumentFoldersHolder.GetNewInstance(MainState.GetNewInstance(context, NullViewsFactory.Create()));
 
             Assert.IsType<DataAccessEDeclarationDocumentFoldersHolder>(holder);
             Assert.Same(holder, holder.ParentMainState.FoldersHolder);
@@ -100,7 +101,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.DataAccess
         public void TheDataAccessHolderReadsItsFoldersThroughTheContextConnection()
         {
             var context = LaunchContext("/cs", "127.0.0.1", "/cd", "DMS_NO_SUCH_DATABASE", "/cu", "wf", "/cp", "tajne");
-            var holder = BaseEDeclarationDocumentFoldersHolder.GetNewInstance(context, NullViewsFactory.Create());
+            var holder = BaseEDeclarationDocumentFoldersHolder.GetNewInstance(MainState.GetNewInstance(context, NullViewsFactory.Create()));
 
             // No SQL Server here: the folder list is asked of [dbo].[ZD_sp_PobierzFolderyDokumentuEDeklaracja] and the connection fails.
             var exception = Assert.ThrowsAny<Exception>(() => holder.GetRootFoldersList(false));

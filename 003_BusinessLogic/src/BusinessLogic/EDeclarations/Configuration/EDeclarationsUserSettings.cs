@@ -34,11 +34,6 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Configuration
             }
         }
 
-        public static EDeclarationsUserSettings Default
-        {
-            get { return DefaultInstance; }
-        }
-
         /// <summary>
         /// Gets or sets the scheduler tasks timer interval in minutes.
         /// </summary>

@@ -302,18 +302,6 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
         }
 
 
-        public static BaseEDeclarationDocumentFoldersHolder GetNewInstance(RestrictedContext restrictedContextInstance, IViewsFactory viewsFactoryInstance)
-        {
-            return GetNewInstance(MainState.GetNewInstance(restrictedContextInstance, viewsFactoryInstance));
-        }
-
-
-        public static BaseEDeclarationDocumentFoldersHolder GetNewInstance(RestrictedContext restrictedContextInstance, IViewsFactory viewsFactoryInstance, Boolean getRootFoldersList)
-        {
-            return GetNewInstance(MainState.GetNewInstance(restrictedContextInstance, viewsFactoryInstance), getRootFoldersList);
-        }
-
-
         public static BaseEDeclarationDocumentFoldersHolder GetNewInstance(MainState parentMainState)
         {
             return GetNewInstance(parentMainState, false, false);
