@@ -36,21 +36,13 @@ namespace DevExpress.XtraBars.Docking
         }
     }
 
-    public class DockPanelCollection : Collection<DockPanel>
+    public class DockPanelCollection : RangeCollection<DockPanel>
     {
         private readonly DockManager manager;
 
         internal DockPanelCollection(DockManager manager)
         {
             this.manager = manager;
-        }
-
-        public void AddRange(DockPanel[] panels)
-        {
-            foreach (DockPanel panel in panels)
-            {
-                Add(panel);
-            }
         }
 
         protected override void InsertItem(int index, DockPanel item)

@@ -101,14 +101,7 @@ namespace DevExpress.XtraEditors.Repository
         public int Step { get { return step; } set { step = value; OnChanged(); } }
     }
 
-    public class RepositoryItemCollection : Collection<RepositoryItem>
+    public class RepositoryItemCollection : RangeCollection<RepositoryItem>
     {
-        public void AddRange(RepositoryItem[] items)
-        {
-            foreach (RepositoryItem item in items)
-            {
-                Add(item);
-            }
-        }
     }
 }

@@ -90,21 +90,13 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
-    public class RibbonPageGroupCollection : Collection<RibbonPageGroup>
+    public class RibbonPageGroupCollection : RangeCollection<RibbonPageGroup>
     {
         private readonly RibbonPage page;
 
         internal RibbonPageGroupCollection(RibbonPage page)
         {
             this.page = page;
-        }
-
-        public void AddRange(RibbonPageGroup[] groups)
-        {
-            foreach (RibbonPageGroup group in groups)
-            {
-                Add(group);
-            }
         }
 
         protected override void InsertItem(int index, RibbonPageGroup item)
@@ -146,21 +138,13 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
-    public class RibbonPageCollection : Collection<RibbonPage>
+    public class RibbonPageCollection : RangeCollection<RibbonPage>
     {
         private readonly RibbonControl ribbon;
 
         internal RibbonPageCollection(RibbonControl ribbon)
         {
             this.ribbon = ribbon;
-        }
-
-        public void AddRange(RibbonPage[] pages)
-        {
-            foreach (RibbonPage page in pages)
-            {
-                Add(page);
-            }
         }
 
         protected override void InsertItem(int index, RibbonPage item)

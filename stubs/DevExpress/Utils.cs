@@ -136,6 +136,18 @@ namespace DevExpress.Utils
     {
     }
 
+    /// <summary>The collections the designer code fills with AddRange.</summary>
+    public class RangeCollection<T> : Collection<T>
+    {
+        public void AddRange(T[] items)
+        {
+            foreach (T item in items)
+            {
+                Add(item);
+            }
+        }
+    }
+
     public class SuperToolTip
     {
         public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();

@@ -192,15 +192,8 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarItems : Collection<BarItem>
+    public class BarItems : RangeCollection<BarItem>
     {
-        public void AddRange(BarItem[] items)
-        {
-            foreach (BarItem item in items)
-            {
-                Add(item);
-            }
-        }
     }
 
     public class BarItemLinkCollection : Collection<BarItem>

@@ -266,15 +266,8 @@ namespace DevExpress.XtraEditors.Controls
         public ButtonPredefines Kind { get; private set; }
     }
 
-    public class EditorButtonCollection : Collection<EditorButton>
+    public class EditorButtonCollection : RangeCollection<EditorButton>
     {
-        public void AddRange(EditorButton[] buttons)
-        {
-            foreach (EditorButton button in buttons)
-            {
-                Add(button);
-            }
-        }
     }
 
     public class RadioGroupItem

@@ -45,15 +45,8 @@ namespace DevExpress.XtraGrid
         public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
     }
 
-    public class ViewRepositoryCollection : Collection<BaseView>
+    public class ViewRepositoryCollection : RangeCollection<BaseView>
     {
-        public void AddRange(BaseView[] views)
-        {
-            foreach (BaseView view in views)
-            {
-                Add(view);
-            }
-        }
     }
 }
 

@@ -374,14 +374,7 @@ namespace DevExpress.XtraTreeList.Columns
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
     }
 
-    public class TreeListColumnCollection : Collection<TreeListColumn>
+    public class TreeListColumnCollection : RangeCollection<TreeListColumn>
     {
-        public void AddRange(TreeListColumn[] columns)
-        {
-            foreach (TreeListColumn column in columns)
-            {
-                Add(column);
-            }
-        }
     }
 }

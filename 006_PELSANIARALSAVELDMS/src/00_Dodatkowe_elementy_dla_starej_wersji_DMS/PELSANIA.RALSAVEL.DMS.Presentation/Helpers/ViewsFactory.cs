@@ -212,11 +212,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 
         public void SetStatusMessageByShowMessage(RestrictedContext restrictedContextInstance, StatusMessageType statusMessageType, string messageFormat, params object[] args)
         {
-            Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
-            if (mainForm != null)
-            {
-                mainForm.SetStatusMessage(statusMessageType, messageFormat, args);
-            }
+            OpenMainForm?.SetStatusMessage(statusMessageType, messageFormat, args);
             this.ShowMessage(restrictedContextInstance, string.Format(messageFormat, args), statusMessageType.ToString(), MessageBoxButtons.OK, UIHelper.GetMessageBoxIcon(statusMessageType));
         }
 
@@ -503,16 +499,24 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 
         public ILayoutPagerStateManager LayoutPagerStateManager { get { return null; } }
 
+        /// <summary>
+        /// Otwarte okno główne programu (null, gdy go nie ma).
+        /// </summary>
+        private static Forms.MainForm OpenMainForm
+        {
+            get { return Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault(); }
+        }
+
         public bool SchedulerTasksTimerEnabled
         {
             get
             {
-                Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
+                Forms.MainForm mainForm = OpenMainForm;
                 return mainForm != null && mainForm.SchedulerTasksTimerEnabled;
             }
             set
             {
-                Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
+                Forms.MainForm mainForm = OpenMainForm;
                 if (mainForm != null)
                 {
                     mainForm.SchedulerTasksTimerEnabled = value;
@@ -529,7 +533,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 
         public void ActivateControls(bool active)
         {
-            Forms.MainForm mainForm = Application.OpenForms.OfType<Forms.MainForm>().FirstOrDefault();
+            Forms.MainForm mainForm = OpenMainForm;
             if (mainForm != null)
             {
                 mainForm.Enabled = active;
