@@ -28,6 +28,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
                         return true;
                     });
                     window.Answer("Zapisz");
+                    window.WaitFor(() => form.IsDisposed); // the main window re-reads its bindings once the dialog is gone
 
                     settings.Reload();
                     Assert.Equal(minutes + 2, settings.SchedulerTasksTimerIntervalMinutes);
