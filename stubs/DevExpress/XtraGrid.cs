@@ -17,6 +17,7 @@ namespace DevExpress.XtraGrid
     public class GridControl : DataGridView
     {
         private BaseView mainView;
+        private CurrencyManager dataManager;
 
         public GridControl()
         {
@@ -43,6 +44,42 @@ namespace DevExpress.XtraGrid
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
 
         public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
+
+        protected override void OnBindingContextChanged(EventArgs e)
+        {
+            HookDataManager();
+            base.OnBindingContextChanged(e);
+        }
+
+        protected override void OnDataSourceChanged(EventArgs e)
+        {
+            HookDataManager();
+            base.OnDataSourceChanged(e);
+        }
+
+        // A BindingSource given a new list tells its CurrencyManager of the new metadata while the manager still holds the old
+        // position; Mono's DataGridView then re-reads its rows and fails on a position past the new list's end. The grid the program
+        // was written for takes such a swap with any row focused, so the manager re-reads the list (and brings its position in) first.
+        private void HookDataManager()
+        {
+            if (dataManager != null)
+            {
+                dataManager.MetaDataChanged -= DataManager_MetaDataChanged;
+            }
+            dataManager = DataSource == null || BindingContext == null ? null : BindingContext[DataSource, DataMember ?? string.Empty] as CurrencyManager;
+            if (dataManager != null)
+            {
+                dataManager.MetaDataChanged += DataManager_MetaDataChanged;
+            }
+        }
+
+        private void DataManager_MetaDataChanged(object sender, EventArgs e)
+        {
+            if (dataManager.Position >= dataManager.Count)
+            {
+                dataManager.Refresh();
+            }
+        }
     }
 
     public class ViewRepositoryCollection : RangeCollection<BaseView>

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -5,6 +6,7 @@ using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.FileAccess.Filtering;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
+using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using PELSANIA.RALSAVEL.DMS.Tests.Core;
 using Xunit;
 
@@ -43,6 +45,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
 
                 window.Click("Odśwież wszystko");
                 window.WaitFor(() => toSign.GetDocumentsList(false).Count == 1);
+                Assert.DoesNotContain("zamknięcia edytora", string.Concat(Directory.GetFiles(Log.LogsPath, "log_Error_*_" + Process.GetCurrentProcess().Id + ".txt").Select(File.ReadAllText)));
             }
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
 using PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Enumerators;
 using PELSANIA.RALSAVEL.DMS.Presentation.Controls;
 using Xunit;
@@ -47,6 +48,29 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
                 window.WaitFor(() => FileModeMainWindow.OpenForms().Contains("RootImportFolderDirectoryPath: " + window.Import + "\n"));
                 Assert.Contains("RootWorkingFolderDirectoryPath: " + window.Root + "\n", FileModeMainWindow.OpenForms());
                 window.Answer("OK");
+            }
+        }
+
+        [Fact]
+        public void PickingAShorterFolderWithALaterRowFocusedShowsItsRowsAndItsRibbonActions()
+        {
+            using (var folder = new TestFolder())
+            using (var window = new FileModeMainWindow(folder, root =>
+            {
+                foreach (var name in new[] { "Do podpisania/a1.xml", "Do podpisania/a2.xml", "Robocze/b1.xml" })
+                {
+                    FileModeSession.WriteDeclaration(Path.Combine(root, "Wprowadzone", name), "<Rok>", "<Rok>");
+                }
+            }))
+            {
+                window.Focus(EnumEDeclarationDocumentFolder.ToSignFolder);
+                var grid = window.Ui(() => FileModeMainWindow.Find<GridControl>(window.Form).Single());
+                window.Ui(() => grid.CurrentCell = grid[0, 1]);
+
+                window.Focus(EnumEDeclarationDocumentFolder.WorkingFolder);
+
+                Assert.Equal(1, window.Ui(() => grid.RowCount));
+                Assert.True(window.Ui(() => FileModeMainWindow.Find<ToolStrip>(window.Form).Any(s => s.Visible && s.Items.Cast<ToolStripItem>().Any(i => i.Text == "Weryfikuj zaznaczone"))));
             }
         }
 

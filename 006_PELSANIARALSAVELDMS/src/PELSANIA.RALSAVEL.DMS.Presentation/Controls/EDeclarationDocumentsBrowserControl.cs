@@ -165,6 +165,10 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls {
             return result;
         }
 
+        public void CloseEditor() {
+            gridViewDocuments.CloseEditor();
+        }
+
         private void barButtonItem_ItemClick(object sender, ItemClickEventArgs e) {
             gridViewDocuments.CloseEditor();
             BarButtonItem barButtonItem = e.Item as BarButtonItem;

@@ -29,7 +29,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
     /// Kontrolka zawierająca listę folderów e-deklaracji.
     /// </summary>
     public partial class EDeclarationDocumentsByFoldersControl : DevExpress.XtraEditors.XtraUserControl,
-        ICombinedProgressViewFactoryEx, IHasSchedulerTasksTimerEnabled
+        ICombinedProgressViewFactoryEx, IHasSchedulerTasksTimerEnabled, ICanCloseEditor
     {
         private ProgressViewDockPanel progressViewDockPanel;
         private EDeclarationDocumentsBrowserControl eDeclarationDocumentsBrowserControl;
@@ -334,6 +334,12 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Controls
         public void EnsureHandleFocusedRowChanged()
         {
             this.eDeclarationDocumentsBrowserControl.SetFolder(this.treeListFolders.GetDataRecordByNode(this.treeListFolders.FocusedNode) as BaseEDeclarationDocumentFolder);
+        }
+
+        public void CloseEditor()
+        {
+            // Wywoływane z wątku zadania: edytor siatki zamykany jest w wątku kontrolki.
+            Invoke(new Action(this.eDeclarationDocumentsBrowserControl.CloseEditor));
         }
 
         public bool SchedulerTasksTimerEnabled
