@@ -27,6 +27,20 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.Common
             }
         }
 
+        [Fact]
+        public void TheImageInvoiceSwitchTheLauncherPassesIsReadWithTheSwitchesAfterIt()
+        {
+            using (var folder = new TestFolder())
+            {
+                var context = RestrictedContext.InstanceForThread;
+                string reason;
+                Assert.True(ApplicationLauncher.CanApplicationLaunch(context, new[] { FirstArgument, "/cs", RestrictedContext.NO_SERVER, "/cd", RestrictedContext.NO_DATABASE, "/ob", "1", "/rw", folder.Path }, false, out reason), reason);
+
+                Assert.Equal(1, context.ContextObjectFilter.ContextObjectImageFacture);
+                Assert.Equal(folder.Path.TrimEnd('/'), context.RootWorkingFolderDirectoryPath.TrimEnd('/'));
+            }
+        }
+
         [Theory]
         [InlineData("/cs", "?NO_SERVER", "/cd", "?NO_DATABASE")]
         [InlineData("\x01\x02", "/cd", "?NO_DATABASE")]

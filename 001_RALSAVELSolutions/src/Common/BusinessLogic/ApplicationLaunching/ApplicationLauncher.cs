@@ -620,13 +620,32 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching
                     string argumentValueString = String.Format("{0}", argumentValue);
                     if (!String.IsNullOrEmpty(argumentValueString))
                     {
-                        result = String.Format(" {0}\"{1}\"", String.IsNullOrEmpty(argumentPrefixSwitch) ? null : Prefix + argumentPrefixSwitch + Separator, argumentValueString);
+                        result = String.Format(" {0}\"{1}\"", String.IsNullOrEmpty(argumentPrefixSwitch) ? null : Prefix + argumentPrefixSwitch + Separator, EscapeQuotedArgumentValue(argumentValueString));
                         if (argumentsBuilder != null)
                         {
                             argumentsBuilder.Append(result);
                         }
                     }
                     return result;
+                }
+
+                private static string EscapeQuotedArgumentValue(string value)
+                {
+                    StringBuilder builder = new StringBuilder();
+                    int backslashCount = 0;
+                    foreach (char c in value)
+                    {
+                        if (c == '\\')
+                        {
+                            backslashCount++;
+                            continue;
+                        }
+                        builder.Append('\\', c == '"' ? backslashCount * 2 + 1 : backslashCount);
+                        builder.Append(c);
+                        backslashCount = 0;
+                    }
+                    builder.Append('\\', backslashCount * 2);
+                    return builder.ToString();
                 }
 
                 public static string GetArgumentPrefixSwitch(string argumentPrefixSwitchString)
@@ -668,6 +687,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching
                         case SwitchContextObjectPrimitiveDocumentKindID:
                         case SwitchContextObjectCorrection:
                         case SwitchContextObjectEFacture:
+                        case SwitchContextObjectImageFacture:
                             {
                                 result = argumentValueString.GetNullableInt32();
                                 break;
