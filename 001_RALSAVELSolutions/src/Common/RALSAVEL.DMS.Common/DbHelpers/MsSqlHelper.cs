@@ -100,9 +100,20 @@ namespace PELSANIA.RALSAVEL.DMS.Common.DbHelpers
 
             connectionStringForLog = string.IsNullOrEmpty(configurationKey) && !integratedSecurity
                 ? GetConnectionStringEx(serverName, tcpPort, database, integratedSecurity, userID, "***", connectionTimeoutSeconds)
-                : connectionString;
+                : string.IsNullOrEmpty(configurationKey) ? connectionString : GetConnectionStringForLog(connectionString);
 
             return connectionString;
+        }
+
+        private static string GetConnectionStringForLog(string connectionString)
+        {
+            if (string.IsNullOrEmpty(connectionString))
+                return connectionString;
+
+            var builder = new SqlConnectionStringBuilder(connectionString);
+            if (!string.IsNullOrEmpty(builder.Password))
+                builder.Password = "***";
+            return builder.ConnectionString;
         }
 
         private static string GetConnectionStringEx(string serverName, int? tcpPort, string database, bool integratedSecurity, string userID, string password, int? connectionTimeoutSeconds)
