@@ -245,7 +245,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
             if (!string.IsNullOrEmpty(filePath))
             {
                 result = Path.GetExtension(filePath);
-                if (!string.IsNullOrEmpty(result))
+                if (trimStartingDots && !string.IsNullOrEmpty(result))
                 {
                     result = result.TrimStart(".".ToArray());
                 }
@@ -422,7 +422,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
                         }
                     }
 
-                    cutPath = (cutPath.StartsWith("/") ? "/" : "") + Strings.Join(Path.DirectorySeparatorChar.ToString(), pathParts.ToArray());
+                    cutPath = cutPath.Substring(0, cutPath.Length - cutPath.TrimStart(Path.DirectorySeparatorChar).Length) + Strings.Join(Path.DirectorySeparatorChar.ToString(), pathParts.ToArray());
                 }
             }
             return cutPath;
