@@ -20,7 +20,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.BusinessLogic
             string reason;
             Assert.True(ApplicationLauncher.CanApplicationLaunch(context, new[] { "\x01\x02", "/cs", RestrictedContext.NO_SERVER, "/cd", RestrictedContext.NO_DATABASE,
                 "/rw", Path.Combine(folder.Path, "root"), "/ri", Path.Combine(folder.Path, "import") }, false, out reason), reason);
-            return BaseEDeclarationDocumentFoldersHolder.GetNewInstance(MainState.GetNewInstance(context, ViewsFactory.Instance));
+            return BaseEDeclarationDocumentFoldersHolder.GetNewInstance(MainState.GetNewInstance(context, ViewsFactory.GetNewInstance()));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
@@ -44,6 +45,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
                     Assert.True(ApplicationLauncher.CanApplicationLaunch(new[] { "\x01\x02", "/cs", RestrictedContext.NO_SERVER, "/cd", RestrictedContext.NO_DATABASE,
                         "/rw", Root, "/ri", Import }, ApplicationLauncherVeryAdvancedOption.Silent, out reason), reason);
                     prepareRoot?.Invoke(Root);
+                    StartViewsFactory();
                     Form = ViewsFactory.Instance.CreateMainForm(MainFormMode.Normal);
                     Form.Shown += (s, e) => { Tree = Find<TreeList>(Form).First(); shown.Set(); };
                     Application.Run(Form);
@@ -58,6 +60,12 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
             thread.Start();
             Assert.True(shown.Wait(Timeout), "the main window did not show");
             Assert.Null(error);
+        }
+
+        /// <summary>A program start makes its views factory on its main thread: the one of an earlier start, whose thread has ended, is dropped.</summary>
+        public static void StartViewsFactory()
+        {
+            typeof(ViewsFactory).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public BaseEDeclarationDocumentFoldersHolder Holder { get { return Ui(() => Folder(Tree.Nodes[0]).FoldersHolder); } }

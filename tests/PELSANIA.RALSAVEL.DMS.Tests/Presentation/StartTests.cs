@@ -10,6 +10,7 @@ using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.ApplicationLaunching;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers;
 using PELSANIA.RALSAVEL.DMS.Presentation.Helpers;
+using PELSANIA.RALSAVEL.DMS.Tests.FileMode;
 using Xunit;
 
 namespace PELSANIA.RALSAVEL.DMS.Tests.Presentation
@@ -32,6 +33,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.Presentation
                         string reason;
                         Assert.True(ApplicationLauncher.CanApplicationLaunch(new[] { "\x01\x02", "/cs", RestrictedContext.NO_SERVER, "/cd", RestrictedContext.NO_DATABASE,
                             "/rw", root, "/ri", Path.Combine(folder.Path, "import") }, ApplicationLauncherVeryAdvancedOption.Silent, out reason), reason);
+                        FileModeMainWindow.StartViewsFactory();
                         var form = ViewsFactory.Instance.CreateMainForm(MainFormMode.Normal);
                         form.Shown += (s, e) =>
                         {

@@ -13,6 +13,11 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
         private readonly Control syncControl = new Control();
         private readonly Thread ownerThread = Thread.CurrentThread;
 
+        public SimpleSyncObject()
+        {
+            IntPtr handle = this.syncControl.Handle;
+        }
+
         private Control SyncControl
         {
             get
