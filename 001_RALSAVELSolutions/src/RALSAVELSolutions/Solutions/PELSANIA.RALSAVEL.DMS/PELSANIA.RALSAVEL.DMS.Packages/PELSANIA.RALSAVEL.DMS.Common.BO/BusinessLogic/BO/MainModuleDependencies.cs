@@ -14,7 +14,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO
         [EnumDescription("Windows")]
         MicrosoftWindows = Windows,
         [EnumDescription("Windows 64-bit")]
-        MicrosoftWindows64
+        MicrosoftWindows64 = 2
     }
 
     public enum EnumWFProgram : short
