@@ -41,6 +41,8 @@ namespace PELSANIA.RALSAVEL.DMS.App.Forms
 
 
 		AppLoadingSplashScreen splashScreen;
+		private readonly object splashScreen_SyncLockObject = new object();
+		private bool splashScreenDestroyRequested = false;
 		private EDeclarationDocumentsByFoldersControl eDeclarationDocumentsByFoldersControl;
 
 		private BarButtonItem barButtonItemImport;
@@ -192,40 +194,60 @@ namespace PELSANIA.RALSAVEL.DMS.App.Forms
 
 		private void ShowSplash()
 		{
-			if (splashScreen == null)
+			AppLoadingSplashScreen screen;
+			lock (splashScreen_SyncLockObject)
 			{
+				if ((splashScreen != null) || (splashScreenDestroyRequested))
+				{
+					return;
+				}
 				UIHelper.InitalizeUIAfterApplicationLaunchForCurrentThread(false);
 				splashScreen = (FormMode == MainFormMode.ApplicationWindow) ? new AppLoadingSplashScreen() : new AppLoadingSplashScreen("Trwa wczytywanie e-Deklaracji ...");
-				if (splashScreen.InvokeRequired)
+				screen = splashScreen;
+			}
+			screen.Shown += (sender, e) =>
+			{
+				bool destroyRequested;
+				lock (splashScreen_SyncLockObject)
 				{
-					splashScreen.Invoke((MethodInvoker)delegate
-					{
-						ShowSplash();
-					});
+					destroyRequested = splashScreenDestroyRequested;
 				}
-				else
+				if ((destroyRequested) && (screen.Visible))
 				{
-					splashScreen.ShowDialog();
+					screen.Close();
 				}
+			};
+			if (screen.InvokeRequired)
+			{
+				screen.Invoke((MethodInvoker)delegate
+				{
+					ShowSplash();
+				});
+			}
+			else
+			{
+				screen.ShowDialog();
 			}
 		}
 
 		private void DestroySplash()
 		{
-			if (splashScreen != null)
+			AppLoadingSplashScreen screen;
+			lock (splashScreen_SyncLockObject)
 			{
-				if (splashScreen.InvokeRequired)
+				splashScreenDestroyRequested = true;
+				screen = splashScreen;
+				splashScreen = null;
+			}
+			if ((screen != null) && (screen.IsHandleCreated))
+			{
+				screen.Invoke((MethodInvoker)delegate
 				{
-					splashScreen.Invoke((MethodInvoker)delegate
+					if (screen.Visible)
 					{
-						DestroySplash();
-					});
-				}
-				else
-				{
-					splashScreen.Close();
-					splashScreen = null;
-				}
+						screen.Close();
+					}
+				});
 			}
 		}
 
