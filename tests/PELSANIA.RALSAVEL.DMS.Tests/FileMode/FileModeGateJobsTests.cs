@@ -76,7 +76,7 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
         }
 
         [Fact]
-        public void SignAndSendThenSendReceiveEndsInTheCorrectFolderWithTheUpoFileAndItsPrintPreview()
+        public void SignAndSendEndsInTheCorrectFolderWithTheUpoFileAndItsPrintPreview()
         {
             using (var session = new FileModeSession())
             {
@@ -90,9 +90,6 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.FileMode
                     {
                         s.Operate(ToSignFolder, "Podpisz i wyślij zaznaczone", Single(s, ToSignFolder));
                     }
-                    Assert.StartsWith("T.", Single(s, OutboxFolder).FileName);
-
-                    s.Operate(OutboxFolder, "Wyślij/Odbierz");
 
                     gate.AssertLogged(" sendDocument: 301");
                     gate.AssertLogged(" requestUPO: 200");

@@ -1304,9 +1304,9 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
                     {GateSendReceiveTaskHandler.GetNewInstance(FoldersHolder)};
 
                     if (EDeclarationsUserSettings.DefaultInstance.SignatureType == EnumEDeclarationSignatureType.QualifiedCertificate)
-                        SignerHelper.SignEDeclarationDocuments(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, null, out fileName, null);
+                        SignerHelper.SignEDeclarationDocuments(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, useTestGate, out fileName, toDoAfterFinishedTaskHandlerList);
                     else
-                        SignerHelper.SignEDeclarationDocumentsUsingAuthorizationData(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, null, out fileName, null);
+                        SignerHelper.SignEDeclarationDocumentsUsingAuthorizationData(FoldersHolder, ControlForBindingListChangedEvent, documentsList, destinationEDeclarationDocumentWorkflowStatusType, useTestGate, out fileName, toDoAfterFinishedTaskHandlerList);
                 }
             }
         }
