@@ -206,12 +206,20 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Tests
 
         public static IntPtr GetPinnedBinaryDataAddress(byte[] binaryData, out int binaryDataLength)
         {
+            GCHandle binaryDataHandle;
+            return GetPinnedBinaryDataAddress(binaryData, out binaryDataLength, out binaryDataHandle);
+        }
+
+        private static IntPtr GetPinnedBinaryDataAddress(byte[] binaryData, out int binaryDataLength, out GCHandle binaryDataHandle)
+        {
             IntPtr binaryDataAddress = IntPtr.Zero;
 
             binaryDataLength = 0;
+            binaryDataHandle = default(GCHandle);
             if (binaryData != null)
             {
-                binaryDataAddress = GCHandle.Alloc(binaryData, GCHandleType.Pinned).AddrOfPinnedObject();
+                binaryDataHandle = GCHandle.Alloc(binaryData, GCHandleType.Pinned);
+                binaryDataAddress = binaryDataHandle.AddrOfPinnedObject();
                 binaryDataLength = binaryData.Length;
             }
 
@@ -223,8 +231,19 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Tests
             if (callbackToPassByteArray != null)
             {
                 int binaryDataLength;
-                IntPtr binaryDataAddress = GetPinnedBinaryDataAddress(binaryData, out binaryDataLength);
-                callbackToPassByteArray(binaryDataAddress, binaryDataLength);
+                GCHandle binaryDataHandle;
+                IntPtr binaryDataAddress = GetPinnedBinaryDataAddress(binaryData, out binaryDataLength, out binaryDataHandle);
+                try
+                {
+                    callbackToPassByteArray(binaryDataAddress, binaryDataLength);
+                }
+                finally
+                {
+                    if (binaryDataHandle.IsAllocated)
+                    {
+                        binaryDataHandle.Free();
+                    }
+                }
             }
         }
 
@@ -233,8 +252,19 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Tests
             if (callbackToPassByteArrayAndText != null)
             {
                 int binaryDataLength;
-                IntPtr binaryDataAddress = GetPinnedBinaryDataAddress(binaryData, out binaryDataLength);
-                callbackToPassByteArrayAndText(binaryDataAddress, binaryDataLength, text);
+                GCHandle binaryDataHandle;
+                IntPtr binaryDataAddress = GetPinnedBinaryDataAddress(binaryData, out binaryDataLength, out binaryDataHandle);
+                try
+                {
+                    callbackToPassByteArrayAndText(binaryDataAddress, binaryDataLength, text);
+                }
+                finally
+                {
+                    if (binaryDataHandle.IsAllocated)
+                    {
+                        binaryDataHandle.Free();
+                    }
+                }
             }
         }
     }

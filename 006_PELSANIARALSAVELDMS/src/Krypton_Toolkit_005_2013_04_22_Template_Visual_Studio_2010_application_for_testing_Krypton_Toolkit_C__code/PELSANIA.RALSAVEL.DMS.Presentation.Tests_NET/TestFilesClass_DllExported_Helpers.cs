@@ -52,15 +52,27 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
         {
 
+            GCHandle gcHandle;
+
+            return GetPinnedBinaryDataAddress(binaryData, out binaryDataLength, out gcHandle);
+
+        }
+
+        private static IntPtr GetPinnedBinaryDataAddress(byte[] binaryData, out int binaryDataLength, out GCHandle gcHandle)
+
+        {
+
             IntPtr binaryDataAddress = IntPtr.Zero;
 
             binaryDataLength = NullBinaryDataLength;
+
+            gcHandle = default(GCHandle);
 
             if (binaryData != null)
 
             {
 
-                GCHandle gcHandle = GCHandle.Alloc(binaryData, GCHandleType.Pinned); // GCHandleType.Pinned - alokuj w pamięci i zarezerwuj, żeby pamięci zwalniany (GC) nie usunął pamięci zalokowanej w pamięci        			
+                gcHandle = GCHandle.Alloc(binaryData, GCHandleType.Pinned); // GCHandleType.Pinned - alokuj w pamięci i zarezerwuj, żeby pamięci zwalniany (GC) nie usunął pamięci zalokowanej w pamięci        			
 
                 binaryDataAddress = gcHandle.AddrOfPinnedObject();
 
@@ -82,9 +94,31 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
                 int nativeArrayLength;
 
-                IntPtr nativeArrayAddress = GetPinnedBinaryDataAddress(binaryData, out nativeArrayLength);
+                GCHandle gcHandle;
 
-                callbackToPassByteArray(nativeArrayAddress, nativeArrayLength);
+                IntPtr nativeArrayAddress = GetPinnedBinaryDataAddress(binaryData, out nativeArrayLength, out gcHandle);
+
+                try
+
+                {
+
+                    callbackToPassByteArray(nativeArrayAddress, nativeArrayLength);
+
+                }
+
+                finally
+
+                {
+
+                    if (gcHandle.IsAllocated)
+
+                    {
+
+                        gcHandle.Free();
+
+                    }
+
+                }
 
             }
 
@@ -100,9 +134,31 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Tests
 
                 int binaryDataLength;
 
-                IntPtr binaryDataAddress = GetPinnedBinaryDataAddress(binaryData, out binaryDataLength);
+                GCHandle gcHandle;
 
-                callbackToPassByteArrayAndText(binaryDataAddress, binaryDataLength, text);
+                IntPtr binaryDataAddress = GetPinnedBinaryDataAddress(binaryData, out binaryDataLength, out gcHandle);
+
+                try
+
+                {
+
+                    callbackToPassByteArrayAndText(binaryDataAddress, binaryDataLength, text);
+
+                }
+
+                finally
+
+                {
+
+                    if (gcHandle.IsAllocated)
+
+                    {
+
+                        gcHandle.Free();
+
+                    }
+
+                }
 
             }
 
