@@ -34,7 +34,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing.S
 
         public override string GetSubject1Name()
         {
-            return XmlParser.DocumentPathNavigator.SelectSingleNode("local-name(//Deklaracja/Podmiot1/OsobaNiefizyczna/PelnaNazwa)").InnerXml;
+            return XmlParser.DocumentPathNavigator.SelectSingleNode("//*[local-name()='Deklaracja']/*[local-name()='Podmiot1']/*[local-name()='OsobaNiefizyczna']/*[local-name()='PelnaNazwa']").InnerXml;
         }
     }
 }
