@@ -134,6 +134,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Scheduler
                             {
                                 var errMsg = string.Format("Wystąpił błąd podczas zapisywania informacji po wysyłaniu e-Deklaracji \"{0}\". Szczegóły: {1}", workItem.FileName, ex.Message);
                                 Log.WriteError("{0}. Pełne szczegóły wyjątku: {1}", errMsg, ex);
+                                workItem.SetDocumentProcessLock(lockRequestTrueLock);
                                 base.ProgressView.DoSetProgressDescription(errMsg);
                                 TaskProgressHelper.AfterErrorSleep();
                             }
@@ -216,6 +217,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Scheduler
                             {
                                 var errMsg = string.Format("Wystąpił błąd podczas zapisywania informacji po odbieraniu statusu wysłania e-Deklaracji dla refId \"{0}\". Szczegóły: {1}", refId, ex);
                                 Log.WriteError("{0}. Pełne szczegóły wyjątku: {1}", errMsg, ex);
+                                workItem.SetDocumentProcessLock(lockRequestTrueLock);
                                 base.ProgressView.DoSetProgressDescription(errMsg);
                                 TaskProgressHelper.AfterErrorSleep();
                             }
