@@ -143,8 +143,9 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Helpers
 		public static Image CreateImageFromEmbeddedResources(this string embeddedResourceImageName, Assembly assembly)
 		{
 			using (Stream stream = assembly.GetManifestResourceStream(embeddedResourceImageName))
+			using (Image image = Image.FromStream(stream))
 			{
-				return Image.FromStream(stream);
+				return new Bitmap(image);
 			}
 		}
 
