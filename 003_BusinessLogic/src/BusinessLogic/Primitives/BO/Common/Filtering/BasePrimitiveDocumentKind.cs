@@ -311,7 +311,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Filtering
                     {
                         if (documentsList.Any(document => document.ContextObjectsCount > 1 == true))
                         {
-                            message = "Wśród zaznaczonych dokumentów istnieje co najmniej jeden dokument powiązany z innymi obiektami.";
+                            message = $"{message}{(string.IsNullOrEmpty(message) ? null : Environment.NewLine)}{"Wśród zaznaczonych dokumentów istnieje co najmniej jeden dokument powiązany z innymi obiektami."}";
                         }
                     }
                     else
