@@ -108,6 +108,22 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.DataAccess
         }
 
         [Fact]
+        public void ImportReadsEveryDocumentOfXmlWrittenWithoutWhitespace()
+        {
+            using (var folder = new TestFolder())
+            {
+                var context = DatabaseModeTests.LaunchContext("/cs", "127.0.0.1", "/cd", "DMS_NO_SUCH_DATABASE");
+                var importFile = folder.File("wynikEksportu.xml",
+                    "<daneMZD><parametryEksportu guidAkcjiEksportu=\"G-1\"><eDokument idDokumentuPodstawowego=\"7\" /></parametryEksportu>" +
+                    "<wynikEksportu guidAkcjiEksportu=\"G-1\"><eDokument guidDokumentuPodstawowego=\"D-1\" zrodloDanychBinarnych=\"daneBinarne/D-1\" /><eDokument nazwaDokumentu=\"PIT-11\" /></wynikEksportu></daneMZD>");
+
+                // The second document, right after the first, is read too: it has no guidDokumentuPodstawowego.
+                var exception = Assert.Throws<ArgumentException>(() => PrimitiveDocumentTransferHelper.ImportXmlData(context, 1, 2m, 3, importFile, null, null));
+                Assert.Contains("guidDokumentuPodstawowego", exception.Message);
+            }
+        }
+
+        [Fact]
         public void ExportMakesTheResultFolderOfTheGivenExportActionThenAsksTheDatabaseForTheDocuments()
         {
             using (var folder = new TestFolder())

@@ -237,15 +237,19 @@ bool zipExportResultDirectory)
                 {
                     xmlTextReader.Namespaces = false;
                     xmlTextReader.XmlResolver = null;
-                    while (xmlTextReader.Read())
+                    var wasNodeConsumed = false;
+                    while (wasNodeConsumed || xmlTextReader.Read())
                     {
+                        wasNodeConsumed = false;
                         switch (xmlTextReader.NodeType)
                         {
                             case XmlNodeType.Element:
                                 if (xmlTextReader.IsStartElement())
                                 {
+                                    // Elementy inne niż daneMZD są czytane w całości (ReadOuterXml) - czytnik stoi już na następnym węźle.
+                                    wasNodeConsumed = !CommonXmlLiterals.daneMZD.Equals(xmlTextReader.Name, StringComparison.InvariantCultureIgnoreCase);
                                     result = ParseStartElement(xmlTextReader, result);
-                                    if (xmlTextReader.IsEmptyElement)
+                                    if (!wasNodeConsumed && xmlTextReader.IsEmptyElement)
                                     {
                                         result = ParseEndElement(xmlTextReader, result);
                                     }
@@ -388,15 +392,19 @@ bool zipExportResultDirectory)
                 {
                     xmlTextReader.Namespaces = false;
                     xmlTextReader.XmlResolver = null;
-                    while (xmlTextReader.Read())
+                    var wasNodeConsumed = false;
+                    while (wasNodeConsumed || xmlTextReader.Read())
                     {
+                        wasNodeConsumed = false;
                         switch (xmlTextReader.NodeType)
                         {
                             case XmlNodeType.Element:
                                 if (xmlTextReader.IsStartElement())
                                 {
+                                    // Elementy inne niż daneMZD są czytane w całości (ReadOuterXml) - czytnik stoi już na następnym węźle.
+                                    wasNodeConsumed = !CommonXmlLiterals.daneMZD.Equals(xmlTextReader.Name, StringComparison.InvariantCultureIgnoreCase);
                                     parametersRootXmlNodeData = ParseStartElement(xmlTextReader, parametersRootXmlNodeData);
-                                    if (xmlTextReader.IsEmptyElement)
+                                    if (!wasNodeConsumed && xmlTextReader.IsEmptyElement)
                                     {
                                         parametersRootXmlNodeData = ParseEndElement(xmlTextReader, parametersRootXmlNodeData);
                                     }
@@ -680,8 +688,10 @@ bool zipExportResultDirectory)
                                 }
                                 else
                                 {
-                                    while (xmlTextReader.Read())
+                                    var wasNodeConsumed = false;
+                                    while (wasNodeConsumed || xmlTextReader.Read())
                                     {
+                                        wasNodeConsumed = false;
                                         if (xmlTextReader.NodeType == XmlNodeType.Element)
                                         {
                                             if (xmlTextReader.IsStartElement() && CommonXmlLiterals.eDokument.Equals(xmlTextReader.Name, StringComparison.InvariantCultureIgnoreCase))
@@ -702,6 +712,7 @@ bool zipExportResultDirectory)
                                                 }
 
                                                 var xmlNodeOuterXmlValue = xmlTextReader.ReadOuterXml();
+                                                wasNodeConsumed = true;
                                                 result.Add(guidDokumentuPodstawowegoValue, xmlNodeOuterXmlValue);
                                             }
                                         }
