@@ -356,7 +356,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Helpers
 
         public static string GetTargetEmailUrl(string email)
         {
-            return string.IsNullOrEmpty(email) || email.Contains(":") ? email : string.Format("mailto://{0}", email);
+            return string.IsNullOrEmpty(email) || email.Contains(":") ? email : string.Format("mailto:{0}", email);
         }
 
         public static void OpenDefaultWebBrowser(string address, SetStatusMessageDelegate setStatusMessageDelegate)

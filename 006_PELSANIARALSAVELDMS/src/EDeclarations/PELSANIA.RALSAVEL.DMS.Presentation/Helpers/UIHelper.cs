@@ -426,7 +426,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
 
         public static String GetTargetEmailUrl(String email) {
             if (!String.IsNullOrEmpty(email) && !email.Contains(":")) {
-                return String.Format("mailto://{0}", email);
+                return String.Format("mailto:{0}", email);
             }
 
             return email;
