@@ -198,7 +198,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.Helpers.XmlParsing
                     doc.LoadHtml(result.ToString());
 
                     if (!string.IsNullOrEmpty(RefId))
-                        doc.DocumentNode.SelectNodes(string.Format("//*[contains(@class,'{0}')]", "naglowek")).FirstOrDefault().SelectSingleNode("table").AppendChild(HtmlNode.CreateNode(string.Format("<tr><td class = \"etykieta\">Identyfikator dokumentu </td><td class = \"wartosc\">{0}</td></tr>", RefId)));
+                        doc.DocumentNode.SelectNodes(string.Format("//*[contains(@class,'{0}')]", "naglowek"))?.FirstOrDefault()?.SelectSingleNode("table")?.AppendChild(HtmlNode.CreateNode(string.Format("<tr><td class = \"etykieta\">Identyfikator dokumentu </td><td class = \"wartosc\">{0}</td></tr>", RefId)));
 
                     return doc.DocumentNode.OuterHtml;
                 }
