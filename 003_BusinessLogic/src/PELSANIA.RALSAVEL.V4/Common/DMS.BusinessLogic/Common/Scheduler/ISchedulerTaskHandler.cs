@@ -22,7 +22,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Common.Scheduler
             ),
 
         RefreshPrimitiveDocumentKindsContentTask = 16,
-        RefreshEmailContentTask = RefreshPrimitiveDocumentKindsContentTask + 1,
+        RefreshEmailContentTask = RefreshPrimitiveDocumentKindsContentTask << 1,
         AllPrimitivesTasks = RefreshPrimitiveDocumentKindsContentTask
     }
 
