@@ -148,6 +148,11 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
         {
             get
             {
+                if (eDeclarationDocumentFoldersByEDeclarationDocumentFolderID == null)
+                {
+                    eDeclarationDocumentFoldersByEDeclarationDocumentFolderID = new Dictionary<EnumEDeclarationDocumentFolder, BaseEDeclarationDocumentFolder>();
+                }
+
                 return eDeclarationDocumentFoldersByEDeclarationDocumentFolderID;
             }
         }
