@@ -71,9 +71,9 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common.Filtering
             if (this.CurrentPrimitiveDocumentKind != null && 
 				this.CurrentPrimitiveDocumentKind.UseTotalChildrenDocumentsList && 
 				this.CurrentPrimitiveDocumentKind == sourcePrimitiveDocumentKind)
-                documentsList = this.GetCurrentDocumentsList(true);
+                documentsList = this.GetCurrentDocumentsList(onlySelected);
 			else if (sourcePrimitiveDocumentKind != null)
-                documentsList = sourcePrimitiveDocumentKind.GetDocumentsList(true);
+                documentsList = sourcePrimitiveDocumentKind.GetDocumentsList(onlySelected);
 
             return documentsList;
         }
