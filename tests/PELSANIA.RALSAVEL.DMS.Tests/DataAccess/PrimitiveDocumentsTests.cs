@@ -29,11 +29,12 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.DataAccess
             Assert.Equal(new byte[] { (byte)'P', (byte)'K', 3, 4 }, holder.BinaryData.Take(4).ToArray());
             Assert.Equal("PIT-11.xml", Encoding.ASCII.GetString(holder.BinaryData, 30, BitConverter.ToUInt16(holder.BinaryData, 26)));
             Assert.Equal(DocumentBytes, holder.GetUnchangedBinaryData());
-            Assert.Equal(holder.BinaryDataHash, holder.CheckBinaryDataHash() ?? holder.BinaryDataHash);
+            Assert.Equal(holder.BinaryDataHash, holder.CheckBinaryDataHash());
 
             holder.EnsureBinaryDataProperties(EnumBinaryDataStoringMethod.UnchangedData, "PIT-11.xml", entryDate);
             Assert.Equal(DocumentBytes, holder.BinaryData);
             Assert.Equal(EnumBinaryDataStoringMethod.UnchangedData, holder.BinaryDataStoringMethodID);
+            Assert.Equal(Strings.GetHash(DocumentBytes), holder.BinaryDataHash);
         }
 
         [Fact]

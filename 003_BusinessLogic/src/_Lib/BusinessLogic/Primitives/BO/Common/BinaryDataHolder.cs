@@ -132,6 +132,8 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Primitives.BO.Common
         {
           if(!unchangedBinaryDataHash.Equals(unchangedBinaryDataHashFromData, StringComparison.InvariantCultureIgnoreCase))
             throw new ArgumentException("Niezgodność wartości skrótu danych binarnych (BinaryDataHash) z zawartością danych binarnych (BinaryData).");
+
+          result = unchangedBinaryDataHash;
         }
       }
 
