@@ -2,6 +2,7 @@ using PELSANIA.RALSAVEL.DMS.Common.Helpers;
 using SBX509;
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Numerics;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -283,7 +284,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Core.Helpers.XmlSigning
             }
 
             XmlNodeList signatures = document.SelectNodes("//ds:Signature", namespaceManager);
-            foreach (XmlNode signature in signatures)
+            foreach (XmlNode signature in signatures.Cast<XmlNode>().ToList())
             {
                 signature.ParentNode.RemoveChild(signature);
             }
