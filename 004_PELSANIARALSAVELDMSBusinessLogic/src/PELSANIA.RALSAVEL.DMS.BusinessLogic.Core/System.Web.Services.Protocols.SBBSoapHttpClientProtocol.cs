@@ -151,14 +151,17 @@ namespace System.Web.Services.Protocols
 
                         NetworkCredential credentials = null;
                         Uri uri = null;
-                        if (proxy != null && proxy.Credentials != null && (credentials = proxy.Credentials.GetCredential(request.RequestUri, "Basic")) != null && (uri = proxy.GetProxy(request.RequestUri)) != null)
+                        if (proxy != null && !proxy.IsBypassed(request.RequestUri) && (uri = proxy.GetProxy(request.RequestUri)) != null)
                         {
-                            // Basic proxy authentication
-                            httpClient.HTTPProxyAuthentication = 1;
                             httpClient.HTTPProxyHost = uri.Host;
                             httpClient.HTTPProxyPort = uri.Port;
-                            httpClient.HTTPProxyUsername = credentials.UserName;
-                            httpClient.HTTPProxyPassword = credentials.Password;
+                            if (proxy.Credentials != null && (credentials = proxy.Credentials.GetCredential(request.RequestUri, "Basic")) != null)
+                            {
+                                // Basic proxy authentication
+                                httpClient.HTTPProxyAuthentication = 1;
+                                httpClient.HTTPProxyUsername = credentials.UserName;
+                                httpClient.HTTPProxyPassword = credentials.Password;
+                            }
                         }
 
                         soapClient.Encoding = RequestEncoding != null ? RequestEncoding.WebName : Encoding.UTF8.WebName;
@@ -175,8 +178,8 @@ namespace System.Web.Services.Protocols
                                 break;
                         }
                         Uri soapAction = new Uri(request.Headers["SOAPAction"].Replace("\"", ""));
-                        soapClient.OperationName = soapAction.AbsolutePath;
-                        soapClient.OperationNamespaceURI = soapAction.Scheme;
+                        soapClient.OperationName = soapAction.Segments.Last();
+                        soapClient.OperationNamespaceURI = soapAction.AbsoluteUri.Substring(0, soapAction.AbsoluteUri.Length - soapClient.OperationName.Length);
                         soapClient.SOAPAction = soapAction.AbsoluteUri;
                         soapClient.URL = request.RequestUri.OriginalString;
                          
@@ -299,7 +302,10 @@ namespace System.Web.Services.Protocols
             else if (type.IsArray)
                 AddArrayParameter(name, type, value, target, property, xmlElement);
             else if(type.IsClass || type.IsAnsiClass)
-                StoreParameters(value, target.get_ItemsDefault(target.AddCompound(name)) as TElXMLSOAPCompoundParameter);
+            {
+                if (value != null)
+                    StoreParameters(value, target.get_ItemsDefault(target.AddCompound(name)) as TElXMLSOAPCompoundParameter);
+            }
             else
                 throw new Exception("Unknown property type " + type.FullName);
         }
@@ -329,7 +335,7 @@ namespace System.Web.Services.Protocols
             else
             {
                 int index = target.AddCompound(name);
-                foreach (object element in (IEnumerable)value)
+                foreach (object element in ((IEnumerable)value ?? new object[0]))
                 {
                     string elementName = name;
                     Type elementType = element.GetType();
@@ -373,7 +379,7 @@ namespace System.Web.Services.Protocols
             else
                 errors = SslPolicyErrors.RemoteCertificateNotAvailable;
 
-            Validate = (ServicePointManager.ServerCertificateValidationCallback != null && ServicePointManager.ServerCertificateValidationCallback(Sender, cert, chain, errors));
+            Validate = (ServicePointManager.ServerCertificateValidationCallback != null ? ServicePointManager.ServerCertificateValidationCallback(Sender, cert, chain, errors) : errors == SslPolicyErrors.None);
         }
 
         private void httpClient_OnRedirection(object Sender, string OldURL, ref string NewURL, ref bool AllowRedirection)
