@@ -234,7 +234,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
 		public Form CreateMainForm(IMainState mainState)
 		{
 			bool importPreview = (mainState.RestrictedContextInstanceClone.MainViewMode & EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview) == EnumMainViewMode.EDeclarationDocumentsDataAccessImportPreview;
-			return this.CreateMainForm(importPreview ? MainFormMode.Import : MainFormMode.Normal, mainState.FoldersHolder as IBaseEDeclarationDocumentFoldersHolder);
+			return this.CreateMainForm(importPreview ? MainFormMode.DataAccessImportDocumentsPreview : MainFormMode.Normal, mainState.FoldersHolder as IBaseEDeclarationDocumentFoldersHolder);
 		}
 
 		public Form CreateMessageViewerForm(string caption, string message, bool highlightXml, bool showCloseButton)
