@@ -251,6 +251,9 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers {
                 case StatusMessageType.Info:
                     return MessageBoxIcon.Information;
 
+                case StatusMessageType.Question:
+                    return MessageBoxIcon.Question;
+
                 case StatusMessageType.Success:
                     return MessageBoxIcon.None;
 
