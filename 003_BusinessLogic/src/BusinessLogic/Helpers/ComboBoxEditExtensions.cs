@@ -91,7 +91,8 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.Helpers
 		/// <returns>Zawartość informacyjnego tekstu elementu.</returns>
 		public static string ExGetItemvalue(this ComboBoxEdit comboBoxEdit)
 		{
-			return ((ComboBoxEditItem)comboBoxEdit.SelectedItem).Value;
+			var selectedItem = comboBoxEdit.SelectedItem as ComboBoxEditItem;
+			return selectedItem != null ? selectedItem.Value : null;
 		}
 
 		/// <summary>

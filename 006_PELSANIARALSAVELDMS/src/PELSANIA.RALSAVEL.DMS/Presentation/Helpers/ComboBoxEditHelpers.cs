@@ -65,7 +65,8 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         {
             // item.Value to numer id
             // item.Displaytext to tekst prezentacji
-            return ((ComboBoxEditItem)comboBoxEdit.SelectedItem).Value;
+            var selectedItem = comboBoxEdit.SelectedItem as ComboBoxEditItem;
+            return selectedItem != null ? selectedItem.Value : null;
         }
 
         /// <summary>
