@@ -138,8 +138,11 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Helpers
         {
             using (Stream imageStream = assembly.GetManifestResourceStream(embeddedResourceImageName))
             {
-                Image image = Image.FromStream(imageStream);
-                return image;
+                using (Image streamImage = Image.FromStream(imageStream))
+                {
+                    Image image = new Bitmap(streamImage);
+                    return image;
+                }
             }
         }
 
