@@ -95,6 +95,8 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
 
         private object schedulerTasksTimerIntervalMilisecondsToNextRealTick_SyncLockObject = new object();
 
+        private readonly ManualResetEvent splashScreenShownEvent = new ManualResetEvent(false);
+
         private void RunShowSplash(object state)
         {
             ShowSplash();
@@ -108,6 +110,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
                 UIHelper.InitalizeUIAfterApplicationLaunchForCurrentThread(false);
 
                 splashScreen = new AppLoadingSplashScreen(FormMode == MainFormMode.Normal ? "Trwa uruchamianie aplikacji ..." : "Trwa wczytywanie e-Deklaracji ...");
+                splashScreen.Shown += (s, e) => splashScreenShownEvent.Set();
                 if (splashScreen.InvokeRequired)
                 {
                     splashScreen.Invoke((MethodInvoker)(() => ShowSplash()), null);
@@ -121,6 +124,7 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Forms
 
         private void DestroySplash()
         {
+            splashScreenShownEvent.WaitOne();
             if (splashScreen != null)
             {
                 if (splashScreen.InvokeRequired)
