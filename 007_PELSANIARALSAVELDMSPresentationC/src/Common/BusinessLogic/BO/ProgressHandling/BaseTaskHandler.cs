@@ -104,6 +104,10 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.BusinessLogic.BO.ProgressHandl
                 this.ProgressView.ShowViewAndRun(this);
                 rv = true;
             }
+            else
+            {
+                SetTaskIsRunningToFalseEx(progressView, tasksFifo);
+            }
 
             return rv;
         }
