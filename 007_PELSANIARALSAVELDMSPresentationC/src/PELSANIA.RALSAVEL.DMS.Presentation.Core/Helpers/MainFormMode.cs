@@ -9,6 +9,6 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers
         Normal = ApplicationWindow,
         Import = DataAccessImportDocumentsPreview,
         NonRestricted = Default,
-        WapRepo
+        WapRepo = DataAccessImportDocumentsPreview + 1
     }
 }
