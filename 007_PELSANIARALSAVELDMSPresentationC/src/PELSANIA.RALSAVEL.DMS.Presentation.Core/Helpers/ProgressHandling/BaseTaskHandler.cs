@@ -64,7 +64,8 @@ namespace PELSANIA.RALSAVEL.DMS.Presentation.Core.Helpers.ProgressHandling
                 {
                     taskStarted = StartTaskEx(progressView, tasksFifo);
                 }
-                else
+
+                if (!taskStarted)
                 {
                     SetTaskIsRunningToFalseEx(progressView, tasksFifo);
                 }
