@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System_StringComparer = System.StringComparer;
 
 
 namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
@@ -46,7 +45,7 @@ namespace PELSANIA.RALSAVEL.DMS.BusinessLogic.EDeclarations.BO.Common.Filtering
 
         [NonSerialized]
         [Obsolete("TODO: W miarę możliwości usunąć eDeclarationDocumentWorkflowStatusIDTypeByFolderName i zostawić minimalnie mało słowników pomocniczych w BaseEDeclarationDocumentFoldersHolder. UWAGA: To tylko rozwiązanie dla FileAccess (określanie statusu na podstawie folderu) - dla DataAccess logika jest odwrócona.")]
-        private Dictionary<String, EnumEDeclarationDocumentWorkflowStatusType> eDeclarationDocumentWorkflowStatusIDTypeByFolderName = new Dictionary<String, EnumEDeclarationDocumentWorkflowStatusType>(System_StringComparer.InvariantCultureIgnoreCase);
+        private Dictionary<String, EnumEDeclarationDocumentWorkflowStatusType> eDeclarationDocumentWorkflowStatusIDTypeByFolderName = new Dictionary<String, EnumEDeclarationDocumentWorkflowStatusType>(StringComparer.InvariantCultureIgnoreCase);
 
 
         [NonSerialized]
