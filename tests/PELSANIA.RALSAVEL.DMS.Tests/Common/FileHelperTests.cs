@@ -1,4 +1,5 @@
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using PELSANIA.RALSAVEL.DMS.Common.BusinessLogic.BO;
 using PELSANIA.RALSAVEL.DMS.Common.Helpers;
@@ -25,6 +26,27 @@ namespace PELSANIA.RALSAVEL.DMS.Tests.Common
                 Assert.Equal(Encoding.UTF8.CodePage, utf8.Encoding.CodePage);
                 Assert.Equal("<?xml version=\"1.0\" encoding=\"windows-1250\"?><a>Zażółć</a>", cp1250.EncodedString);
                 Assert.Equal(1250, cp1250.Encoding.CodePage);
+            }
+        }
+
+        [Fact]
+        public void AnEncryptedFileIsDecryptedBeforeItsContentIsZipped()
+        {
+            using (var folder = new TestFolder())
+            {
+                var content = Encoding.UTF8.GetBytes("<a>Zażółć</a>");
+                var encryptedFile = folder.File("a.xml");
+                using (var keyBytes = new Rfc2898DeriveBytes("klucz", Encoding.ASCII.GetBytes("PELSANIA.RALSAVEL.DMS")))
+                using (var aes = Aes.Create())
+                {
+                    aes.Key = keyBytes.GetBytes(32);
+                    aes.IV = keyBytes.GetBytes(16);
+                    File.WriteAllBytes(encryptedFile, aes.CreateEncryptor().TransformFinalBlock(content, 0, content.Length));
+                }
+
+                var fileContent = FileHelper.GetFileContent(new FileContentRequest { Info = new FileInfo(encryptedFile), GetBytes = true, EncryptSecretKey = "klucz", ZipBytes = true });
+
+                Assert.Equal(content, ZipHelper.UnpackSingleEntryZipBytesToBytes(fileContent.Bytes));
             }
         }
 

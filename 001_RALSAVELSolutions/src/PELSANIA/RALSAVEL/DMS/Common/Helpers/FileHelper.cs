@@ -189,12 +189,12 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
                         using (MemoryStream memoryStream = new MemoryStream())
                         {
                             EncryptDecrypt.DecryptFileStreamToMemoryStream(fileStream, encryptSecretKey, memoryStream);
-                            fileContent = GetFileContentExEx(memoryStream, getHash, getBytes, detectEncoding, defaultEncoding, tryDetectEncodingFromXmlBinaryData, zipBinary);
+                            fileContent = GetFileContentExEx(memoryStream, getHash, getBytes, detectEncoding, defaultEncoding, tryDetectEncodingFromXmlBinaryData, zipBinary, fileInfo);
                         }
                     }
                     else
                     {
-                        fileContent = GetFileContentExEx(fileStream, getHash, getBytes, detectEncoding, defaultEncoding, tryDetectEncodingFromXmlBinaryData, zipBinary);
+                        fileContent = GetFileContentExEx(fileStream, getHash, getBytes, detectEncoding, defaultEncoding, tryDetectEncodingFromXmlBinaryData, zipBinary, fileInfo);
                     }
                 }
                 if (fileContent != null)
@@ -303,7 +303,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
             return string.IsNullOrEmpty(filePath) ? new XmlTextReader(new StringReader(fileContentEncodedString)) : new XmlTextReader(filePath);
         }
 
-        private static FileContent GetFileContentExEx(Stream stream, bool getHash, bool getBytes, bool detectEncoding, Encoding defaultEncoding, bool tryDetectEncodingFromXmlBinaryData, bool zipBinary)
+        private static FileContent GetFileContentExEx(Stream stream, bool getHash, bool getBytes, bool detectEncoding, Encoding defaultEncoding, bool tryDetectEncodingFromXmlBinaryData, bool zipBinary, FileInfo fileInfo)
         {
             if (stream.Length > int.MaxValue)
             {
@@ -328,7 +328,7 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
                     stream.Read(result.Bytes, 0, fileLengthAsInt32);
                 }
                 else
-                    result.Bytes = ZipHelper.CreateZipFromFileStreamToBytes((FileStream) stream, ((FileStream) stream).Name);
+                    result.Bytes = ZipHelper.CreateZipFromFileStreamToBytes(stream, fileInfo);
             }
             return result;
         }

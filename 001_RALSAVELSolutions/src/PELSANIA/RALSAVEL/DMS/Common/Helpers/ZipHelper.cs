@@ -7,9 +7,9 @@ namespace PELSANIA.RALSAVEL.DMS.Common.Helpers
 {
     public static class ZipHelper
     {
-        public static byte[] CreateZipFromFileStreamToBytes(FileStream stream, string entryName)
+        public static byte[] CreateZipFromFileStreamToBytes(Stream stream, FileInfo fileInfo)
         {
-            return CreateZipFromStreamToBytes(stream, entryName, File.GetLastWriteTime(stream.Name));
+            return CreateZipFromStreamToBytes(stream, fileInfo.Name, File.GetLastWriteTime(fileInfo.FullName));
         }
 
         public static byte[] CreateZipFromBytesToBytes(byte[] data, string entryName, DateTime entryDateTime)
